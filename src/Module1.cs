@@ -44,12 +44,14 @@ internal partial class Module1
     internal static uint __exit_list_size_app_domain;
 
 
+    // An encoded delegate*<void>*, held as void*: Mono 6.8 aborts on a field of function-pointer type.
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitbegin_app_domain;
+    internal unsafe static void* __onexitbegin_app_domain;
 
 
+    // An encoded delegate*<void>*, held as void*: Mono 6.8 aborts on a field of function-pointer type.
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitend_app_domain;
+    internal unsafe static void* __onexitend_app_domain;
 
 
     [FixedAddressValueType]
@@ -2275,11 +2277,102 @@ internal partial class Module1
 
     internal unsafe static void OnInitMainDlg(CPhonetXEditorDlg* _p_)
     {
+        OnInitDialog((CDialog*)_p_);
+        HICON__* icon = LoadAppIcon(AfxGetApp(), 128);
+        *(int*)((byte*)_p_ + 832UL) = (int)icon;
+        SetWindowIcon((CWnd*)_p_, icon, 1);
+        SetWindowIcon((CWnd*)_p_, icon, 0);
+        *(int*)((byte*)_p_ + 836UL) = (int)LoadAcceleratorsW(AfxGetResourceHandle(), (ushort*)131);
+        CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
+        fixed (char* pattern = "Pattern", replacement = "Replacement")
+        {
+            SetListColumn(list, 0, (ushort*)pattern, 0, 180, -1);
+            SetListColumn(list, 1, (ushort*)replacement, 0, 180, -1);
+        }
+
+        SetSliderRange((CSliderCtrl*)((byte*)_p_ + 740UL), 1, 100, 1);
+        df_session_info_* session;
+        InitBFEdit(&session);
+        *(int*)((byte*)_p_ + 116UL) = (int)session;
+        DfbString text;
+        CopyDfbString(&text);
+        AssignDfbString(&text, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 136UL)));
+        if (df_qkb_path_set(session, GetDfbStringBuffer(&text)) != 0)
+        {
+            FreeDfbString(&text);
+            ShowEngineError((CWnd*)_p_, session);
+            OnCancelDialog((CDialog*)_p_);
+            return;
+        }
+
+        df_lock* lockHandle;
+        df_lock_init(session, &lockHandle);
+        *(int*)((byte*)_p_ + 124UL) = (int)lockHandle;
+        AssignDfbString(&text, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
+        bool exists = df_phonetx_edit(session, GetDfbStringBuffer(&text), lockHandle) == 0;
+        FreeDfbString(&text);
+        *(sbyte*)((byte*)_p_ + 122UL) = (sbyte)(exists ? 1 : 0);
+        sbyte* iso = stackalloc sbyte[256];
+        sbyte* description = stackalloc sbyte[256];
+        CComboBox* combo = (CComboBox*)GetDlgItem((CWnd*)_p_, 1002);
+        ResetContent(combo);
+        NativeValue wide;
+        for (uint code = 1; df_locale_iso_name_get_by_code(session, code, iso) == 0; code++)
+        {
+            ToWideString(&wide, iso);
+            AddComboString(combo, GetStringBufferW((NativeSimpleString*)&wide));
+            ReleaseString(&wide);
+        }
+
+        if (exists)
+        {
+            uint code, count;
+            df_phonetx_edit_locale_info_get(session, iso, description, &code);
+            AssignAnsiString((NativeValue*)((byte*)_p_ + 632UL), iso);
+            AssignAnsiString((NativeValue*)((byte*)_p_ + 628UL), description);
+            df_phonetx_edit_rule_count_get(session, &count);
+            for (uint i = 0; i < count; i++)
+            {
+                int flags, times;
+                df_phonetx_edit_rule_get(session, i, iso, description, &flags, &times);
+                NativeValue pattern;
+                ToWideString(&pattern, iso);
+                ToWideString(&wide, description);
+                InsertRuleRow(list, (int)i, GetStringBufferW((NativeSimpleString*)&pattern), GetStringBufferW((NativeSimpleString*)&wide), flags, times);
+                ReleaseString(&pattern);
+                ReleaseString(&wide);
+            }
+
+            df_phonetx_edit_free(session);
+            if (count > 0)
+            {
+                SetListItemState(list, 0, 3, 3);
+            }
+        }
+
+        LoadSelectedRule(_p_);
+        UpdateControlStates(_p_);
+        SetModified(_p_, !exists);
     }
 
 
     internal unsafe static void OnDestroyMainDlg(CPhonetXEditorDlg* _p_)
     {
+        df_session_info_* session = (df_session_info_*)(*(int*)((byte*)_p_ + 116UL));
+        df_lock* lockHandle = (df_lock*)(*(int*)((byte*)_p_ + 124UL));
+        if (session != null)
+        {
+            if (lockHandle != null)
+            {
+                df_phonetx_close(session, lockHandle);
+                df_lock_free(session, lockHandle);
+            }
+
+            df_close(session);
+        }
+
+        *(int*)((byte*)_p_ + 116UL) = 0;
+        *(int*)((byte*)_p_ + 124UL) = 0;
     }
 
 
