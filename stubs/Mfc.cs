@@ -123,17 +123,17 @@ namespace Stubs
 		static Dictionary<int, Template> Templates()
 		{
 			if (templates != null) return templates;
-			templates = new Dictionary<int, Template>();
+			var dialogs = new Dictionary<int, Template>();
 			Template current = null;
 			int accelerator = 0;
-			string rc = Path.Combine(Path.GetDirectoryName(typeof(Mfc).Assembly.Location), "PhonetXEditor.rc");
+			string rc = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Mfc).Assembly.CodeBase).LocalPath), "PhonetXEditor.rc");
 			foreach (string raw in File.ReadAllLines(rc))
 			{
 				string line = raw.Trim();
 				Match m = Regex.Match(line, @"^(\d+)\s+DIALOGEX\s+\d+\s*,\s*\d+\s*,\s*(\d+)\s*,\s*(\d+)");
 				string[] args = Regex.Matches(line, "\"[^\"]*\"|[^,\\s][^,]*").Cast<Match>().Select(x => x.Value.Trim().Trim('"')).ToArray();
 				if (m.Success)
-					templates[int.Parse(m.Groups[1].Value)] = current = new Template { Width = int.Parse(m.Groups[2].Value), Height = int.Parse(m.Groups[3].Value) };
+					dialogs[int.Parse(m.Groups[1].Value)] = current = new Template { Width = int.Parse(m.Groups[2].Value), Height = int.Parse(m.Groups[3].Value) };
 				else if (Regex.IsMatch(line, @"^\d+\s+ACCELERATORS"))
 				{
 					accelerator = int.Parse(line.Split(' ')[0]);
@@ -159,7 +159,7 @@ namespace Stubs
 					current.Controls.Add(args);
 				}
 			}
-			return templates;
+			return templates = dialogs;
 		}
 
 		// Builds the dialog of the object's template (+88) and sends it WM_INITDIALOG.
@@ -348,7 +348,7 @@ namespace Stubs
 				for (int i = 0; i < ids.Length; i++)
 				{
 					int id = ids[i];
-					var button = new Button { Text = names[id], Bounds = new Rectangle(360 - (ids.Length - i) * 84, 84, 76, 26) };
+					var button = new Button { Text = names[id], Tag = id, Bounds = new Rectangle(360 - (ids.Length - i) * 84, 84, 76, 26) };
 					button.Click += (s, e) => { box.Result = id; box.Close(); };
 					box.Controls.Add(button);
 					if (i == 0) box.AcceptButton = button;
