@@ -205,7 +205,7 @@ namespace Stubs
 					case "COMBOBOX":
 						var combo = new ComboBox { DropDownStyle = c[3].Contains("CBS_DROPDOWNLIST") ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown };
 						combo.SelectedIndexChanged += (s, e) => Command(form, id, 1, combo);
-						combo.TextUpdate += (s, e) => Command(form, id, 5, combo);
+						combo.TextChanged += (s, e) => Command(form, id, 5, combo);
 						control = combo;
 						break;
 					default:
