@@ -353,9 +353,17 @@ namespace Stubs
 					box.Controls.Add(button);
 					if (i == 0) box.AcceptButton = button;
 				}
-				box.ShowDialog(Front());
+				ShowModal(box, Front());
 				return box.Result;
 			}
+		}
+
+		// Mono leaves the other windows disabled after a modal loop: they are enabled again as they were.
+		static void ShowModal(Form form, Form owner)
+		{
+			var enabled = Application.OpenForms.Cast<Form>().Where(f => f.Enabled).ToList();
+			form.ShowDialog(owner);
+			foreach (Form f in enabled.Where(f => !f.IsDisposed)) f.Enabled = true;
 		}
 
 		static Form Viewer(ref Form window, string caption, string text)
@@ -456,7 +464,7 @@ namespace Stubs
 			Dialog owner = Front();
 			Dialog form = Build(p);
 			form.IsModal = true;
-			if (!form.Destroying) form.ShowDialog(owner);
+			if (!form.Destroying) ShowModal(form, owner);
 			form.Dispose();
 			return form.Result;
 		}

@@ -39,6 +39,7 @@ internal static class Ui
 				failure = e;
 			}
 			if (!main.IsDisposed) Click(main, 2);
+			if (!main.IsDisposed) Application.ExitThread();
 		});
 		int result = Module1.Main(new[] { "-qkb", qkb, "-phonetx", library });
 		if (failure != null) throw new Exception("in the program: " + failure.Message, failure);
@@ -58,20 +59,31 @@ internal static class Ui
 		timer.Start();
 	}
 
-	// Opens a modal window with open(); act gets it; returns the window's text.
+	// Opens a modal window with open(); act gets it (and it is closed if act fails); returns the window's text.
 	internal static string Modal(Action open, Action<Form> act)
 	{
 		string text = null;
+		Exception failure = null;
 		After(() =>
 		{
 			Form modal = Application.OpenForms.Cast<Form>().Last(f => f.Visible);
 			text = string.Join("\n", new[] { modal.Text }.Concat(modal.Controls.Cast<Control>().Select(c => c.Text)));
-			act(modal);
+			try
+			{
+				act(modal);
+			}
+			catch (Exception e)
+			{
+				failure = e;
+				modal.Close();
+			}
 		});
 		open();
+		if (failure != null) throw new Exception("in the modal window: " + failure.Message, failure);
 		Assert.NotNull(text);
 		return text;
 	}
+
 
 	internal static Control Ctl(Form form, int id) => Stubs.Mfc.Child(form, id);
 
