@@ -228,7 +228,7 @@ namespace Stubs
 				int i = 0, done = 0;
 				while (i < value.Length)
 				{
-					bool match = done < rule.Count && string.CompareOrdinal(value, i, rule.Pattern, 0, rule.Pattern.Length) == 0 && i + rule.Pattern.Length <= value.Length;
+					bool match = done < rule.Count && value.Length - i >= rule.Pattern.Length && string.CompareOrdinal(value, i, rule.Pattern, 0, rule.Pattern.Length) == 0;
 					bool begins = i == 0, ends = i + rule.Pattern.Length == value.Length;
 					if (match && ((begins && (rule.Flags & 1) != 0) || (ends && (rule.Flags & 4) != 0) || (!begins && !ends && (rule.Flags & 2) != 0)))
 					{

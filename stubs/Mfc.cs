@@ -34,7 +34,7 @@ namespace Stubs
 		internal class Dialog : Form
 		{
 			public CWnd* Object;
-			public bool IsModal, Destroying;
+			public bool Destroying;
 			public int Result;
 
 			protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => Key(keyData) || base.ProcessCmdKey(ref msg, keyData);
@@ -90,18 +90,6 @@ namespace Stubs
 				Dispatch((Dialog)FindForm(), WM_NOTIFY, (uint)(int)Tag, (int)nm);
 				Crt.FreeMemoryBlock(nm);
 			}
-		}
-
-		internal class ComboItem
-		{
-			public string Text;
-			public int Data;
-			public override string ToString() => Text;
-		}
-
-		internal class MessageForm : Form
-		{
-			public int Result = 1;
 		}
 
 		static int Handle(Control c)
@@ -337,24 +325,18 @@ namespace Stubs
 
 		internal static Dialog Front() => Application.OpenForms.OfType<Dialog>().LastOrDefault(f => f.Visible);
 
-		internal static int Box(string text, string caption, uint type)
+		// A message box with its text and an OK button (the only kind the program shows); returns IDOK.
+		internal static int Box(string text, string caption)
 		{
-			using (var box = new MessageForm { Text = caption ?? "PhonetX Editor", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, ClientSize = new Size(360, 120) })
+			using (var box = new Form { Text = caption ?? "PhonetX Editor", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, ClientSize = new Size(360, 120) })
 			{
+				var ok = new Button { Text = "OK", Tag = 1, Bounds = new Rectangle(276, 84, 76, 26) };
+				ok.Click += (s, e) => box.Close();
 				box.Controls.Add(new Label { Text = text, Bounds = new Rectangle(12, 12, 336, 60) });
-				uint kind = type & 0xF;
-				int[] ids = kind == 4 ? new[] { 6, 7 } : kind == 3 ? new[] { 6, 7, 2 } : kind == 1 ? new[] { 1, 2 } : new[] { 1 };
-				string[] names = { "", "OK", "Cancel", "", "", "", "Yes", "No" };
-				for (int i = 0; i < ids.Length; i++)
-				{
-					int id = ids[i];
-					var button = new Button { Text = names[id], Tag = id, Bounds = new Rectangle(360 - (ids.Length - i) * 84, 84, 76, 26) };
-					button.Click += (s, e) => { box.Result = id; box.Close(); };
-					box.Controls.Add(button);
-					if (i == 0) box.AcceptButton = button;
-				}
+				box.Controls.Add(ok);
+				box.AcceptButton = ok;
 				ShowModal(box, Front());
-				return box.Result;
+				return 1;
 			}
 		}
 
@@ -463,7 +445,6 @@ namespace Stubs
 		{
 			Dialog owner = Front();
 			Dialog form = Build(p);
-			form.IsModal = true;
 			if (!form.Destroying) ShowModal(form, owner);
 			form.Dispose();
 			return form.Result;
@@ -536,7 +517,7 @@ namespace Stubs
 			if (*(int*)dx == 0) return;
 			if (Strings.Get(value).Length > count)
 			{
-				Box($"Enter no more than {count} characters.", null, 0x30);
+				Box($"Enter no more than {count} characters.", null);
 				throw new OperationCanceledException();
 			}
 		}
@@ -590,8 +571,6 @@ namespace Stubs
 					setting++;
 					try
 					{
-						if (msg == 4104) list.Items.RemoveAt((int)wParam);
-						if (msg == 4105) list.Items.Clear();
 						if (msg == 4108) return list.SelectedIndices.Cast<int>().Where(i => i > (int)wParam).DefaultIfEmpty(-1).First();
 						return list.Items.Count;
 					}
@@ -599,20 +578,8 @@ namespace Stubs
 					{
 						setting--;
 					}
-				case ComboBox combo:
-					setting++;
-					try
-					{
-						if (msg == 323) return combo.Items.Add(new ComboItem { Text = new string((char*)lParam) });
-						if (msg == 334) combo.SelectedIndex = (int)wParam;
-						if (msg == 337) ((ComboItem)combo.Items[(int)wParam]).Data = lParam;
-						if (msg == 336) return ((ComboItem)combo.Items[(int)wParam]).Data;
-						return msg == 326 ? combo.Items.Count : combo.SelectedIndex;
-					}
-					finally
-					{
-						setting--;
-					}
+				case ComboBox combo when msg == 323:
+					return combo.Items.Add(new string((char*)lParam));
 			}
 			return 0;
 		}
@@ -623,9 +590,7 @@ namespace Stubs
 			return 1;
 		}
 
-		public static int MessageBoxText(CWnd* w, ushort* text, ushort* caption, uint type) => Box(new string((char*)text), caption == null ? null : new string((char*)caption), type);
-		public static int MessageBoxW(HWND__* hwnd, ushort* text, ushort* caption, uint type) => Box(new string((char*)text), caption == null ? null : new string((char*)caption), type);
-		public static int AfxMessageBox(ushort* text, uint type, uint help) => Box(new string((char*)text), null, type);
+		public static int MessageBoxText(CWnd* w, ushort* text, ushort* caption, uint type) => Box(new string((char*)text), caption == null ? null : new string((char*)caption));
 
 		public static void DisplayNewHTMLHelp(HWND__* hwnd, ushort* topic) => Viewer(ref helpWindow, "PhonetX Editor Help", "Help topic: " + new string((char*)topic));
 
@@ -657,10 +622,7 @@ namespace Stubs
 
 		public static int InsertListItem(CListCtrl* l, int item, int subItem, uint mask, ushort* text, int image, uint state, uint stateMask, int data)
 		{
-			ListViewItem row = ListOf(l).Items[item];
-			if ((mask & 1) != 0) SetListItemText(l, item, subItem, text);
-			if ((mask & 4) != 0) row.Tag = data;
-			if ((mask & 8) != 0) SetListItemState(l, item, state, stateMask);
+			if ((mask & 4) != 0) ListOf(l).Items[item].Tag = data;
 			return 1;
 		}
 
@@ -690,10 +652,6 @@ namespace Stubs
 		public static uint GetItemData(CListCtrl* l, int item) => (uint)(int)ListOf(l).Items[item].Tag;
 
 		public static CDragDropList* GetDragDropListBase(CDragDropList* l) => l;
-
-		public static void DestroyDragDropList(CDragDropList* l)
-		{
-		}
 
 		// Moves the dragged row, its texts and data, to the row under the point (the end below the last row) and selects it as the user would.
 		public static void DragDropInsertAt(CDragDropList* l, int item, CPoint point)

@@ -80,7 +80,6 @@ namespace Stubs
 
 		public static ushort* GetStringBufferW(NativeSimpleString* s) => (ushort*)*(int*)s;
 		public static bool IsStringEmpty(NativeSimpleString* s) => Get(s).Length == 0;
-		public static int CompareString(NativeValue* s, ushort* text) => string.CompareOrdinal(Get(s), new string((char*)text));
 
 		public static DfbString* CopyDfbString(DfbString* s)
 		{
