@@ -39,7 +39,7 @@ namespace Stubs
 
 			protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => Key(keyData) || base.ProcessCmdKey(ref msg, keyData);
 
-			// A key pressed in the dialog: first the vtable's PreTranslateMessage, then F1 as WM_HELP.
+			// A key pressed in the dialog: first the vtable's PreTranslateMessage, then F1 as WM_HELP and Esc as IDCANCEL.
 			internal bool Key(Keys keyData)
 			{
 				tagMSG* msg = (tagMSG*)Crt.AllocateMemory(28);
@@ -56,6 +56,11 @@ namespace Stubs
 					*(int*)info = 28;
 					Dispatch(this, WM_HELP, 0, (int)info);
 					Crt.FreeMemoryBlock(info);
+					done = true;
+				}
+				if (!done && keyData == Keys.Escape)
+				{
+					Dispatch(this, WM_COMMAND, 2, 0);
 					done = true;
 				}
 				return done;
@@ -200,7 +205,6 @@ namespace Stubs
 						var button = new Button();
 						button.Click += (s, e) => Command(form, id, 0, button);
 						if (c[2] == "DEFPUSHBUTTON") form.AcceptButton = button;
-						if (id == 2) form.CancelButton = button;
 						control = button;
 						break;
 				}

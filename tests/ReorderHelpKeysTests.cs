@@ -21,6 +21,10 @@ public class ReorderHelpKeysTests
 			Assert.Equal("E", Ui.Ctl(main, 1010).Text);
 			list.Drop(0, new Point(5, list.ClientSize.Height - 2));
 			Assert.Equal("PH>F", Ui.Rows(main)[6]);
+			Ui.Type(main, 1010, "");
+			Ui.Modal(() => list.Drop(2, new Point(5, list.ClientSize.Height - 2)), Ui.Ok);
+			Assert.Equal("WR>R", Ui.Rows(main)[2]);
+			Ui.Type(main, 1010, "PH");
 			Ui.Click(main, 1013);
 		});
 		Assert.Equal(new[] { "E", "KN", "WR", "CK", "GH", "Y", "PH" }, Ui.Library(qkb).Split('\n').Skip(1).Where(l => l != "").Select(l => l.Split('\t')[0]));
@@ -39,7 +43,6 @@ public class ReorderHelpKeysTests
 				Assert.Contains("phonetx_add_rule.htm", Window("PhonetX Editor Help"));
 				Ui.Click(add, 2);
 			});
-			Window("PhonetX Editor Help");
 			Application.OpenForms.Cast<Form>().Last(f => f.Text == "PhonetX Editor Help").Hide();
 			Ui.Click(main, 1014);
 			Assert.Contains("phonetx_editor.htm", Window("PhonetX Editor Help"));

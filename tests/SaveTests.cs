@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 public class SaveTests
@@ -39,7 +40,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void AnUnknownLocaleIsRefusedWithTheEnginesMessage()
+	public void AnUnknownLocaleOrARuleWithNoPositionIsRefusedWithTheEnginesMessage()
 	{
 		string qkb = Ui.Qkb();
 		string before = Ui.Library(qkb);
@@ -49,6 +50,10 @@ public class SaveTests
 			string text = Ui.Modal(() => Ui.Click(main, 1013), Ui.Ok);
 			Assert.Contains("The locale 'XXYYY' is not in the QKB.", text);
 			Assert.True(Ui.Ctl(main, 1013).Enabled);
+			Ui.Type(main, 1002, "ENUSA");
+			foreach (int id in new[] { 1006, 1007, 1008 }) ((CheckBox)Ui.Ctl(main, id)).Checked = false;
+			text = Ui.Modal(() => Ui.Click(main, 1013), Ui.Ok);
+			Assert.Contains("The rule 'PH' must match at the start, middle or end.", text);
 		});
 		Assert.Equal(before, Ui.Library(qkb));
 	}
