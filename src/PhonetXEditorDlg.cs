@@ -70,7 +70,7 @@ internal partial class Module1
     {
         if (_messageMapMainDlg == null)
         {
-            AFX_MSGMAP* map = CreateMessageMap(19);
+            AFX_MSGMAP* map = CreateMessageMap(20);
             SetMessageMapEntry(map, 0, 78, unchecked((uint)-100), 1000, 1000, 2, (delegate*<CPhonetXEditorDlg*, tagNMHDR*, int*, void>)&OnNotifyListChanging);
             SetMessageMapEntry(map, 1, 78, unchecked((uint)-101), 1000, 1000, 2, (delegate*<CPhonetXEditorDlg*, tagNMHDR*, int*, void>)&OnNotifySelectionChanged);
             SetMessageMapEntry(map, 2, 78, unchecked((uint)-1100), 1000, 1000, 2, (delegate*<CPhonetXEditorDlg*, tagNMHDR*, int*, void>)&OnNotifyDragList);
@@ -90,6 +90,7 @@ internal partial class Module1
             SetMessageMapEntry(map, 16, 83, 0, 0, 0, 4, (delegate*<CPhonetXEditorDlg*, tagHELPINFO*, int>)&OnHelpInfoMainDlg);
             SetMessageMapEntry(map, 17, 32771, 0, 0, 0, 3, (delegate*<CPhonetXEditorDlg*, uint, int, int>)&OnCommandHelp);
             SetMessageMapEntry(map, 18, 2, 0, 0, 0, 1, (delegate*<CPhonetXEditorDlg*, void>)&OnDestroyMainDlg);
+            SetMessageMapEntry(map, 19, 55, 0, 0, 0, 5, (delegate*<CPhonetXEditorDlg*, HICON__*>)&GetMainDlgIcon);
             _messageMapMainDlg = map;
         }
 

@@ -431,7 +431,6 @@ namespace Stubs
 		public static CDialog* CreateDialogFromId(CDialog* p, uint id, CWnd* parent)
 		{
 			*(int*)((byte*)p + 88) = (int)id;
-			*(int*)((byte*)p + 92) = (int)parent;
 			return p;
 		}
 
@@ -572,16 +571,7 @@ namespace Stubs
 					if (msg == 1026) bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, (int)wParam));
 					return bar.Value;
 				case List list:
-					setting++;
-					try
-					{
-						if (msg == 4108) return list.SelectedIndices.Cast<int>().Where(i => i > (int)wParam).DefaultIfEmpty(-1).First();
-						return list.Items.Count;
-					}
-					finally
-					{
-						setting--;
-					}
+					return msg == 4108 ? list.SelectedIndices.Cast<int>().Where(i => i > (int)wParam).DefaultIfEmpty(-1).First() : list.Items.Count;
 				case ComboBox combo when msg == 323:
 					return combo.Items.Add(new string((char*)lParam));
 			}
