@@ -83,18 +83,7 @@ namespace Stubs
 			public int PendingOld = -1;
 			public bool Scheduled;
 
-			internal void Drop(int item, Point point)
-			{
-				byte* nm = (byte*)Crt.AllocateMemory(44);
-				*(int*)nm = Handle(this);
-				*(int*)(nm + 4) = (int)Tag;
-				*(int*)(nm + 8) = -1100;
-				*(int*)(nm + 12) = item;
-				*(int*)(nm + 32) = point.X;
-				*(int*)(nm + 36) = point.Y;
-				Dispatch((Dialog)FindForm(), WM_NOTIFY, (uint)(int)Tag, (int)nm);
-				Crt.FreeMemoryBlock(nm);
-			}
+			internal void Drop(int item, Point point) => Notify(this, -1100, item, 0, 0, point);
 		}
 
 		static int Handle(Control c)
@@ -301,7 +290,8 @@ namespace Stubs
 			else Notify(list, -101, old, 0, 2);
 		}
 
-		static int Notify(List list, int code, int item, int newState, int oldState)
+		// Sends the list's parent WM_NOTIFY with a 32-bit NMLISTVIEW.
+		static int Notify(List list, int code, int item, int newState, int oldState, Point point = default)
 		{
 			byte* nm = (byte*)Crt.AllocateMemory(44);
 			*(int*)nm = Handle(list);
@@ -311,6 +301,8 @@ namespace Stubs
 			*(int*)(nm + 20) = newState;
 			*(int*)(nm + 24) = oldState;
 			*(int*)(nm + 28) = 8;
+			*(int*)(nm + 32) = point.X;
+			*(int*)(nm + 36) = point.Y;
 			int result = Dispatch((Dialog)list.FindForm(), WM_NOTIFY, (uint)(int)list.Tag, (int)nm);
 			Crt.FreeMemoryBlock(nm);
 			return result;
