@@ -432,13 +432,13 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void PreDestroyCmdTarget(CCmdTarget* p0);
+    public unsafe static extern void EndCmdTargetWaitCursor(CCmdTarget* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void PostDestroyCmdTarget(CCmdTarget* p0);
+    public unsafe static extern void BeginCmdTargetWaitCursor(CCmdTarget* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1008,7 +1008,7 @@ internal partial class Module1
     public unsafe static extern int df_phonetx_locale_info_set(df_session_info_* p0, uint p1, sbyte* p2, sbyte* p3, uint p4);
 
 
-    [DllImport("ADVAPI32.dll", EntryPoint = "GetWindowLong", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    [DllImport("user32.dll", EntryPoint = "GetWindowLongW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int GetWindowLongW(HWND__* p0, int p1);
@@ -2007,7 +2007,7 @@ internal partial class Module1
 
     internal unsafe static CWaitCursor* BeginWaitCursor(CWaitCursor* _p_)
     {
-        PostDestroyCmdTarget((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
+        BeginCmdTargetWaitCursor((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
         return _p_;
     }
 
@@ -2602,7 +2602,7 @@ internal partial class Module1
     internal unsafe static bool StringsEqualCase(NativeValue* str1, NativeValue* str2)
     {
         bool result;
-        if (CompareString(str1, GetStringBufferW((NativeSimpleString*)str2)) != 0)
+        if (CompareString(str1, GetStringBufferW((NativeSimpleString*)str2)) == 0)
         {
             result = true;
         }
@@ -2818,7 +2818,7 @@ internal partial class Module1
 
     internal unsafe static int GetSelectedCount(CListCtrl* _p_)
     {
-        return SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), 4105, 0, 0);
+        return SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), 4146, 0, 0);
     }
 
 
@@ -2882,7 +2882,7 @@ internal partial class Module1
 
     internal unsafe static int GetRectWidth(CRect* _p_)
     {
-        return *(int*)((byte*)_p_ + 12UL) - *(int*)((byte*)_p_ + 4UL);
+        return *(int*)((byte*)_p_ + 8UL) - *(int*)_p_;
     }
 
 
@@ -2982,7 +2982,7 @@ internal partial class Module1
 
     internal unsafe static int GetRectHeight(CRect* _p_)
     {
-        return *(int*)((byte*)_p_ + 8UL) - *(int*)_p_;
+        return *(int*)((byte*)_p_ + 12UL) - *(int*)((byte*)_p_ + 4UL);
     }
 
 

@@ -35,6 +35,18 @@ internal partial class Module1
     public unsafe static extern uint GetItemData(CListCtrl* p0, int p1);
 
 
+    [DllImport("user32.dll", EntryPoint = "TranslateMessage", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    public unsafe static extern int TranslateMessage(tagMSG* p0);
+
+
+    [DllImport("user32.dll", EntryPoint = "DispatchMessageW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    public unsafe static extern int DispatchMessageW(tagMSG* p0);
+
+
     internal unsafe static void** CreateVtable(void* getMessageMap, void* doDataExchange, void* onInitDialog, void* preTranslateMessage)
     {
         void** vtable = (void**)AllocateObject(48U);
@@ -240,7 +252,7 @@ internal partial class Module1
 
     internal unsafe static void DestroyWaitCursor(CWaitCursor* _p_)
     {
-        PreDestroyCmdTarget((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
+        EndCmdTargetWaitCursor((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
     }
 
 
@@ -598,7 +610,11 @@ internal partial class Module1
                         }
 
                         SendMessageW(progress, 1026, (uint)count, 0);
-                        PeekMessageW(&msg, null, 0, 0, 1);
+                        while (PeekMessageW(&msg, null, 0, 0, 1) != 0)
+                        {
+                            TranslateMessage(&msg);
+                            DispatchMessageW(&msg);
+                        }
                     }
 
                     df_phonetx_unload(session, id);

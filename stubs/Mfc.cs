@@ -410,14 +410,15 @@ namespace Stubs
 
 		public static int PreTranslateDialogMessage(CDialog* p, tagMSG* msg) => 0;
 
+		// Windows Forms dispatches every pending message itself, so the queue is left empty.
 		public static int PeekMessageW(tagMSG* msg, HWND__* hwnd, uint first, uint last, uint remove)
 		{
 			Application.DoEvents();
 			return 0;
 		}
 
-		public static void PostDestroyCmdTarget(CCmdTarget* target) => Cursor.Current = Cursors.WaitCursor;
-		public static void PreDestroyCmdTarget(CCmdTarget* target) => Cursor.Current = Cursors.Default;
+		public static void BeginCmdTargetWaitCursor(CCmdTarget* target) => Cursor.Current = Cursors.WaitCursor;
+		public static void EndCmdTargetWaitCursor(CCmdTarget* target) => Cursor.Current = Cursors.Default;
 
 		// --- dialogs ---
 		public static CDialog* CreateDialogFromId(CDialog* p, uint id, CWnd* parent)
