@@ -114,7 +114,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#3622", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void EndDialog(CDialog* p0);
+    public unsafe static extern void OnOKDialog(CDialog* p0);
 
 
     [DllImport("*", EntryPoint = "#1079", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -162,7 +162,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int SetRedraw(CWnd* p0, int p1);
+    public unsafe static extern int UpdateData(CWnd* p0, int p1);
 
 
     [DllImport("*", EntryPoint = "#6186", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -246,7 +246,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#3664", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int GetDlgCtrlId(CDialog* p0);
+    public unsafe static extern int DoModal(CDialog* p0);
 
 
     [DllImport("*", EntryPoint = "#6016", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -330,7 +330,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#4720", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern CDialog* CreateDialogFromId(CDialog* p0, uint p1, CWnd* p2);
+    public unsafe static extern CDialog* ConstructDialog(CDialog* p0, uint p1, CWnd* p2);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -492,7 +492,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1210", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern DfbString* CopyDfbString(DfbString* p0);
+    public unsafe static extern DfbString* ConstructDfbString(DfbString* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -843,7 +843,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#171", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern CWinApp* GetAppProfileString(CWinApp* p0, ushort* p1);
+    public unsafe static extern CWinApp* ConstructWinApp(CWinApp* p0, ushort* p1);
 
 
     [DllImport("*", EntryPoint = "#116", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1023,7 +1023,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#7430", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int InsertListItem(CListCtrl* p0, int p1, int p2, uint p3, ushort* p4, int p5, uint p6, uint p7, int p8);
+    public unsafe static extern int SetListItem(CListCtrl* p0, int p1, int p2, uint p3, ushort* p4, int p5, uint p6, uint p7, int p8);
 
 
     [DllImport("*", EntryPoint = "#7580", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1035,7 +1035,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#7612", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int GetListItemInfo(CListCtrl* p0, uint p1, int p2, ushort* p3, uint p4, uint p5, int p6, int p7);
+    public unsafe static extern int InsertListItem(CListCtrl* p0, uint p1, int p2, ushort* p3, uint p4, uint p5, int p6, int p7);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1449,7 +1449,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern CDragDropList* GetDragDropListBase(CDragDropList* p0);
+    public unsafe static extern CDragDropList* ConstructDragDropList(CDragDropList* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1509,7 +1509,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int InvalidateWindow(CWnd* p0);
+    public unsafe static extern int Default(CWnd* p0);
 
 
     [DllImport("user32.dll", EntryPoint = "LoadCursorW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1976,7 +1976,7 @@ internal partial class Module1
 
     internal unsafe static void OnOkBatchTest(CBatchTest* _p_)
     {
-        SetRedraw((CWnd*)_p_, 1);
+        UpdateData((CWnd*)_p_, 1);
         RunBatchTest(_p_);
     }
 
@@ -2295,7 +2295,7 @@ internal partial class Module1
         InitBFEdit(&session);
         *(int*)((byte*)_p_ + 116UL) = (int)session;
         DfbString text;
-        CopyDfbString(&text);
+        ConstructDfbString(&text);
         AssignDfbString(&text, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 136UL)));
         if (df_qkb_path_set(session, GetDfbStringBuffer(&text)) != 0)
         {
@@ -2495,7 +2495,7 @@ internal partial class Module1
 
     internal unsafe static void OnSpinCountChanged(CPhonetXEditorDlg* _p_)
     {
-        SetRedraw((CWnd*)_p_, 1);
+        UpdateData((CWnd*)_p_, 1);
         int num = _wtoi(GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 636UL)));
         if (num < 1)
         {
@@ -2781,13 +2781,13 @@ internal partial class Module1
 
     internal unsafe static int SetItemData(CListCtrl* _p_, int nItem, uint dwData)
     {
-        return InsertListItem(_p_, nItem, 0, 4U, null, 0, 0U, 0U, (int)dwData);
+        return SetListItem(_p_, nItem, 0, 4U, null, 0, 0U, 0U, (int)dwData);
     }
 
 
     internal unsafe static int InsertListItemText(CListCtrl* _p_, int nItem, ushort* lpszItem)
     {
-        return GetListItemInfo(_p_, 1U, nItem, lpszItem, 0U, 0U, 0, 0);
+        return InsertListItem(_p_, 1U, nItem, lpszItem, 0U, 0U, 0, 0);
     }
 
 
@@ -2870,7 +2870,7 @@ internal partial class Module1
 
     internal unsafe static void OnSizeWindow(CWnd* _p_, uint nType, int cx, int cy)
     {
-        InvalidateWindow(_p_);
+        Default(_p_);
     }
 
 
@@ -2922,13 +2922,13 @@ internal partial class Module1
 
     internal unsafe static void OnCommandWindow(CWnd* _p_, uint nID, int lParam)
     {
-        InvalidateWindow(_p_);
+        Default(_p_);
     }
 
 
     internal unsafe static void OnTimerWindow(CWnd* _p_, uint nIDEvent)
     {
-        InvalidateWindow(_p_);
+        Default(_p_);
     }
 
 
@@ -3110,7 +3110,7 @@ internal partial class Module1
 
     internal unsafe static int OnSetCursorWindow(CWnd* _p_, CWnd* pWnd, uint nHitTest, uint message)
     {
-        return InvalidateWindow(_p_);
+        return Default(_p_);
     }
 
 

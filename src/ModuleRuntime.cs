@@ -169,7 +169,7 @@ internal partial class Module1
         InitLanguageSupport(&languageSupport);
         RunProcessUnloadHandler(&languageSupport);
         CPhonetXEditorApp* app = (CPhonetXEditorApp*)AllocateObject(192U);
-        GetAppProfileString((CWinApp*)app, null);
+        ConstructWinApp((CWinApp*)app, null);
         InitInstanceApp(app);
         CPhonetXEditorDlg* dlg = ConstructMainDlg((CPhonetXEditorDlg*)AllocateObject(840U));
         for (int i = 0; i + 1 < args.Length; i += 2)

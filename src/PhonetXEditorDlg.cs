@@ -176,7 +176,7 @@ internal partial class Module1
 
     internal unsafe static CPhonetXEditorDlg* ConstructMainDlg(CPhonetXEditorDlg* _p_)
     {
-        CreateDialogFromId((CDialog*)_p_, 102, null);
+        ConstructDialog((CDialog*)_p_, 102, null);
         if (_vtableMainDlg == null)
         {
             _vtableMainDlg = CreateVtable((delegate*<CPhonetXEditorDlg*, AFX_MSGMAP*>)&GetMessageMapMainDlg, (delegate*<CPhonetXEditorDlg*, CDataExchange*, void>)&DoDataExchangeMainDlg,
@@ -185,7 +185,7 @@ internal partial class Module1
 
         *(void***)_p_ = _vtableMainDlg;
         ConstructStrings(_p_, 132, 136, 620, 624, 628, 632, 636);
-        GetDragDropListBase((CDragDropList*)((byte*)_p_ + 640UL));
+        ConstructDragDropList((CDragDropList*)((byte*)_p_ + 640UL));
         *(int*)((byte*)_p_ + 128UL) = -1;
         return _p_;
     }
@@ -193,7 +193,7 @@ internal partial class Module1
 
     internal unsafe static CAddRule* ConstructAddRule(CAddRule* _p_, CWnd* pParent)
     {
-        CreateDialogFromId((CDialog*)_p_, 129, pParent);
+        ConstructDialog((CDialog*)_p_, 129, pParent);
         if (_vtableAddRule == null)
         {
             _vtableAddRule = CreateVtable((delegate*<CAddRule*, AFX_MSGMAP*>)&GetMessageMapAddRule, (delegate*<CAddRule*, CDataExchange*, void>)&DoDataExchangeAddRule, null, null);
@@ -207,7 +207,7 @@ internal partial class Module1
 
     internal unsafe static CBatchTest* ConstructBatchTest(CBatchTest* _p_, CWnd* pParent)
     {
-        CreateDialogFromId((CDialog*)_p_, 130, pParent);
+        ConstructDialog((CDialog*)_p_, 130, pParent);
         if (_vtableBatchTest == null)
         {
             _vtableBatchTest = CreateVtable((delegate*<CBatchTest*, AFX_MSGMAP*>)&GetMessageMapBatchTest, (delegate*<CBatchTest*, CDataExchange*, void>)&DoDataExchangeBatchTest, null, null);
@@ -221,7 +221,7 @@ internal partial class Module1
 
     internal unsafe static CAboutDlg* ConstructAboutDlg(CAboutDlg* _p_, CWnd* pParent)
     {
-        CreateDialogFromId((CDialog*)_p_, 100, pParent);
+        ConstructDialog((CDialog*)_p_, 100, pParent);
         if (_vtableAboutDlg == null)
         {
             _vtableAboutDlg = CreateVtable((delegate*<CAboutDlg*, AFX_MSGMAP*>)&GetMessageMapAboutDlg, (delegate*<CAboutDlg*, CDataExchange*, void>)&DoDataExchangeAboutDlg, null, null);
@@ -234,13 +234,13 @@ internal partial class Module1
 
     internal unsafe static void OnBatchTestButton(CPhonetXEditorDlg* _p_)
     {
-        GetDlgCtrlId((CDialog*)ConstructBatchTest((CBatchTest*)AllocateObject(308U), (CWnd*)_p_));
+        DoModal((CDialog*)ConstructBatchTest((CBatchTest*)AllocateObject(308U), (CWnd*)_p_));
     }
 
 
     internal unsafe static void OnAboutDlgButton(CPhonetXEditorDlg* _p_)
     {
-        GetDlgCtrlId((CDialog*)ConstructAboutDlg((CAboutDlg*)AllocateObject(116U), (CWnd*)_p_));
+        DoModal((CDialog*)ConstructAboutDlg((CAboutDlg*)AllocateObject(116U), (CWnd*)_p_));
     }
 
 
@@ -340,7 +340,7 @@ internal partial class Module1
             AssignWideString((NativeValue*)((byte*)_p_ + 636UL), (ushort*)count);
         }
 
-        SetRedraw((CWnd*)_p_, 0);
+        UpdateData((CWnd*)_p_, 0);
         SetSliderPos((CSliderCtrl*)((byte*)_p_ + 740UL), row >= 0 ? (int)(data >> 16) : 1);
         *(int*)((byte*)_p_ + 128UL) = row;
         *(sbyte*)((byte*)_p_ + 120UL) = 0;
@@ -355,7 +355,7 @@ internal partial class Module1
             return true;
         }
 
-        if (SetRedraw((CWnd*)_p_, 1) == 0)
+        if (UpdateData((CWnd*)_p_, 1) == 0)
         {
             return false;
         }
@@ -387,9 +387,9 @@ internal partial class Module1
         df_session_info_* session = (df_session_info_*)(*(int*)((byte*)_p_ + 116UL));
         CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
         DfbString name, iso, description;
-        CopyDfbString(&name);
-        CopyDfbString(&iso);
-        CopyDfbString(&description);
+        ConstructDfbString(&name);
+        ConstructDfbString(&iso);
+        ConstructDfbString(&description);
         AssignDfbString(&name, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
         AssignDfbString(&iso, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 632UL)));
         AssignDfbString(&description, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 628UL)));
@@ -473,8 +473,8 @@ internal partial class Module1
 
         df_session_info_* session = (df_session_info_*)(*(int*)((byte*)_p_ + 116UL));
         DfbString name, iso;
-        CopyDfbString(&name);
-        CopyDfbString(&iso);
+        ConstructDfbString(&name);
+        ConstructDfbString(&iso);
         AssignDfbString(&name, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
         AssignDfbString(&iso, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 632UL)));
         int result = df_phonetx_edit_new(session, GetDfbStringBuffer(&name), GetDfbStringBuffer(&iso), (df_lock*)(*(int*)((byte*)_p_ + 124UL)));
@@ -499,7 +499,7 @@ internal partial class Module1
         }
 
         CAddRule* dlg = ConstructAddRule((CAddRule*)AllocateObject(136U), (CWnd*)_p_);
-        if (GetDlgCtrlId((CDialog*)dlg) == 1)
+        if (DoModal((CDialog*)dlg) == 1)
         {
             CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
             int row = GetItemCount(list);
@@ -526,7 +526,7 @@ internal partial class Module1
 
     internal unsafe static void UpdateAddRuleFields(CAddRule* _p_)
     {
-        SetRedraw((CWnd*)_p_, 1);
+        UpdateData((CWnd*)_p_, 1);
         CWnd* ok = GetDlgItem((CWnd*)_p_, 1);
         if (IsStringEmpty((NativeSimpleString*)((byte*)_p_ + 128UL)))
         {
@@ -547,8 +547,8 @@ internal partial class Module1
         CPhonetXEditorDlg* main = (CPhonetXEditorDlg*)GetParentWindow((CWnd*)_p_);
         df_session_info_* session = (df_session_info_*)(*(int*)((byte*)main + 116UL));
         DfbString inputPath, outputPath;
-        CopyDfbString(&inputPath);
-        CopyDfbString(&outputPath);
+        ConstructDfbString(&inputPath);
+        ConstructDfbString(&outputPath);
         AssignDfbString(&inputPath, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 128UL)));
         AssignDfbString(&outputPath, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
         np_textfile* input;

@@ -253,7 +253,7 @@ namespace Stubs
 			{
 				var handler = (delegate*<void*, void>)Slot(obj, id == 1 ? 3 : 4);
 				if (handler != null) handler(obj);
-				else if (id == 1) EndDialog((CDialog*)obj);
+				else if (id == 1) OnOKDialog((CDialog*)obj);
 				else OnCancelDialog((CDialog*)obj);
 			}
 			return 0;
@@ -369,7 +369,7 @@ namespace Stubs
 			return moduleState;
 		}
 
-		public static CWinApp* GetAppProfileString(CWinApp* app, ushort* name)
+		public static CWinApp* ConstructWinApp(CWinApp* app, ushort* name)
 		{
 			*(int*)((byte*)AfxGetModuleState() + 4) = (int)app;
 			return app;
@@ -421,7 +421,7 @@ namespace Stubs
 		public static void EndCmdTargetWaitCursor(CCmdTarget* target) => Cursor.Current = Cursors.Default;
 
 		// --- dialogs ---
-		public static CDialog* CreateDialogFromId(CDialog* p, uint id, CWnd* parent)
+		public static CDialog* ConstructDialog(CDialog* p, uint id, CWnd* parent)
 		{
 			*(int*)((byte*)p + 88) = (int)id;
 			return p;
@@ -437,7 +437,7 @@ namespace Stubs
 			return 1;
 		}
 
-		public static int GetDlgCtrlId(CDialog* p)
+		public static int DoModal(CDialog* p)
 		{
 			Dialog owner = Front();
 			Dialog form = Build(p);
@@ -446,17 +446,17 @@ namespace Stubs
 			return form.Result;
 		}
 
-		public static void OnInitDialog(CDialog* p) => SetRedraw((CWnd*)p, 0);
+		public static void OnInitDialog(CDialog* p) => UpdateData((CWnd*)p, 0);
 
-		public static void EndDialog(CDialog* p)
+		public static void OnOKDialog(CDialog* p)
 		{
-			if (SetRedraw((CWnd*)p, 1) != 0) End(p, 1);
+			if (UpdateData((CWnd*)p, 1) != 0) End(p, 1);
 		}
 
 		public static void OnCancelDialog(CDialog* p) => End(p, 2);
 
 		// CWnd::UpdateData: DoDataExchange (vtable slot 1) with a CDataExchange {m_bSaveAndValidate, m_pDlgWnd}.
-		public static int SetRedraw(CWnd* p, int save)
+		public static int UpdateData(CWnd* p, int save)
 		{
 			byte* dx = (byte*)Crt.AllocateMemory(16);
 			*(int*)dx = save;
@@ -597,7 +597,7 @@ namespace Stubs
 			return column;
 		}
 
-		public static int GetListItemInfo(CListCtrl* l, uint mask, int item, ushort* text, uint state, uint stateMask, int image, int data)
+		public static int InsertListItem(CListCtrl* l, uint mask, int item, ushort* text, uint state, uint stateMask, int image, int data)
 		{
 			List list = ListOf(l);
 			var row = new ListViewItem(new[] { new string((char*)text), "" }) { Tag = data };
@@ -607,7 +607,7 @@ namespace Stubs
 			return row.Index;
 		}
 
-		public static int InsertListItem(CListCtrl* l, int item, int subItem, uint mask, ushort* text, int image, uint state, uint stateMask, int data)
+		public static int SetListItem(CListCtrl* l, int item, int subItem, uint mask, ushort* text, int image, uint state, uint stateMask, int data)
 		{
 			if ((mask & 4) != 0) ListOf(l).Items[item].Tag = data;
 			return 1;
@@ -638,7 +638,7 @@ namespace Stubs
 
 		public static uint GetItemData(CListCtrl* l, int item) => (uint)(int)ListOf(l).Items[item].Tag;
 
-		public static CDragDropList* GetDragDropListBase(CDragDropList* l) => l;
+		public static CDragDropList* ConstructDragDropList(CDragDropList* l) => l;
 
 		// Moves the dragged row, its texts and data, to the row under the point (the end below the last row) and selects it as the user would.
 		public static void DragDropInsertAt(CDragDropList* l, int item, CPoint point)

@@ -81,7 +81,7 @@ namespace Stubs
 		public static ushort* GetStringBufferW(NativeSimpleString* s) => (ushort*)*(int*)s;
 		public static bool IsStringEmpty(NativeSimpleString* s) => Get(s).Length == 0;
 
-		public static DfbString* CopyDfbString(DfbString* s)
+		public static DfbString* ConstructDfbString(DfbString* s)
 		{
 			*(int*)s = 0;
 			return AssignDfbString(s, null);
