@@ -17,7 +17,7 @@ internal partial class Module1
 
 
     [FixedAddressValueType]
-    internal static CrtDetails.Progress.State _progressStateA;
+    internal static CrtDetails.Progress.State _defaultAppDomainProgress;
 
 
     [FixedAddressValueType]
@@ -1299,7 +1299,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#7371", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int SetListColumn(CListCtrl* p0, int p1, ushort* p2, int p3, int p4, int p5);
+    public unsafe static extern int InsertListColumn(CListCtrl* p0, int p1, ushort* p2, int p3, int p4, int p5);
 
 
     [DllImport("*", EntryPoint = "#10319", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1751,13 +1751,13 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void OnCreateAddRule(CAddRule* _p_)
+    internal unsafe static void OnChangePatternAddRule(CAddRule* _p_)
     {
         UpdateAddRuleFields(_p_);
     }
 
 
-    internal unsafe static void OnDestroyAddRule(CAddRule* _p_)
+    internal unsafe static void OnChangeReplacementAddRule(CAddRule* _p_)
     {
         UpdateAddRuleFields(_p_);
     }
@@ -1780,7 +1780,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static int CreateDialogIdAddRule(CDialog* _p_, uint nIDTemplate, CWnd* pParentWnd)
+    internal unsafe static int CreateDialogById(CDialog* _p_, uint nIDTemplate, CWnd* pParentWnd)
     {
         return CreateDialogParam(_p_, (ushort*)(ushort)nIDTemplate, pParentWnd);
     }
@@ -1814,7 +1814,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void SendCommandToDialog(CDialog* _p_, uint nID)
+    internal unsafe static void SetDefID(CDialog* _p_, uint nID)
     {
         SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), 1025, nID, 0);
     }
@@ -1974,7 +1974,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void OnOkBatchTest(CBatchTest* _p_)
+    internal unsafe static void OnRunBatchTest(CBatchTest* _p_)
     {
         UpdateData((CWnd*)_p_, 1);
         RunBatchTest(_p_);
@@ -2216,7 +2216,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void OnAboutButton(CAboutDlg* _p_)
+    internal unsafe static void OnLibCheckAboutDlg(CAboutDlg* _p_)
     {
         ShowLibCheckFromAbout(_p_);
     }
@@ -2253,7 +2253,7 @@ internal partial class Module1
 
     internal unsafe static int CreateMainDialog(CPhonetXEditorDlg* _p_)
     {
-        return CreateDialogIdAddRule((CDialog*)_p_, 102, null);
+        return CreateDialogById((CDialog*)_p_, 102, null);
     }
 
 
@@ -2286,8 +2286,8 @@ internal partial class Module1
         CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
         fixed (char* pattern = "Pattern", replacement = "Replacement")
         {
-            SetListColumn(list, 0, (ushort*)pattern, 0, 180, -1);
-            SetListColumn(list, 1, (ushort*)replacement, 0, 180, -1);
+            InsertListColumn(list, 0, (ushort*)pattern, 0, 180, -1);
+            InsertListColumn(list, 1, (ushort*)replacement, 0, 180, -1);
         }
 
         SetSliderRange((CSliderCtrl*)((byte*)_p_ + 740UL), 1, 100, 1);
@@ -2773,7 +2773,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static int GetItemCountList(CListCtrl* _p_, int nItem)
+    internal unsafe static int DeleteItem(CListCtrl* _p_, int nItem)
     {
         return SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), 4104, (uint)nItem, 0);
     }
@@ -2828,7 +2828,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static int SetItemFlags(CListCtrl* _p_, int nItem, int nFlags)
+    internal unsafe static int GetNextItem(CListCtrl* _p_, int nItem, int nFlags)
     {
         return SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), 4108, (uint)nItem, (ushort)nFlags);
     }
@@ -3445,9 +3445,9 @@ internal partial class Module1
     }
 
 
-    internal static void ResetProgressStateA()
+    internal static void ResetDefaultAppDomainProgress()
     {
-        _progressStateA = CrtDetails.Progress.State.NotStarted;
+        _defaultAppDomainProgress = CrtDetails.Progress.State.NotStarted;
     }
 
 
@@ -3509,7 +3509,7 @@ internal partial class Module1
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal unsafe static void OnUnloadFailure(CrtDetails.LanguageSupport* _p_, Exception innerException)
+    internal unsafe static void OnLoadFailure(CrtDetails.LanguageSupport* _p_, Exception innerException)
     {
         try
         {
@@ -3533,7 +3533,7 @@ internal partial class Module1
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static unsafe void RunProcessUnloadHandler(CrtDetails.LanguageSupport* _p_)
+    internal static unsafe void LoadModule(CrtDetails.LanguageSupport* _p_)
     {
         bool flag = false;
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -3556,7 +3556,7 @@ internal partial class Module1
         {
             if (flag)
             {
-                OnUnloadFailure(_p_, ex);
+                OnLoadFailure(_p_, ex);
             }
 
             ReportManagedError(GetHandleMessage((GcRoot*)_p_), ex);
@@ -3565,7 +3565,7 @@ internal partial class Module1
         {
             if (flag)
             {
-                OnUnloadFailure(_p_, null);
+                OnLoadFailure(_p_, null);
             }
 
             ReportManagedError(GetHandleMessage((GcRoot*)_p_), null);

@@ -81,14 +81,14 @@ internal partial class Module1
     internal static void InitializeDefaultAppDomain()
     {
         _isManagedStartup = true;
-        _progressStateA = CrtDetails.Progress.State.Finished;
+        _defaultAppDomainProgress = CrtDetails.Progress.State.Finished;
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsAppDomainInitPending()
     {
-        return _progressStateA != CrtDetails.Progress.State.Finished;
+        return _defaultAppDomainProgress != CrtDetails.Progress.State.Finished;
     }
 
 
@@ -167,7 +167,7 @@ internal partial class Module1
     {
         CrtDetails.LanguageSupport languageSupport;
         InitLanguageSupport(&languageSupport);
-        RunProcessUnloadHandler(&languageSupport);
+        LoadModule(&languageSupport);
         CPhonetXEditorApp* app = (CPhonetXEditorApp*)AllocateObject(192U);
         ConstructWinApp((CWinApp*)app, null);
         InitInstanceApp(app);

@@ -115,8 +115,8 @@ internal partial class Module1
         if (_messageMapAddRule == null)
         {
             AFX_MSGMAP* map = CreateMessageMap(3);
-            SetMessageMapEntry(map, 0, 273, 768, 1023, 1023, 1, (delegate*<CAddRule*, void>)&OnCreateAddRule);
-            SetMessageMapEntry(map, 1, 273, 768, 1022, 1022, 1, (delegate*<CAddRule*, void>)&OnDestroyAddRule);
+            SetMessageMapEntry(map, 0, 273, 768, 1023, 1023, 1, (delegate*<CAddRule*, void>)&OnChangePatternAddRule);
+            SetMessageMapEntry(map, 1, 273, 768, 1022, 1022, 1, (delegate*<CAddRule*, void>)&OnChangeReplacementAddRule);
             SetMessageMapEntry(map, 2, 83, 0, 0, 0, 4, (delegate*<CAddRule*, tagHELPINFO*, int>)&OnHelpInfoAddRule);
             _messageMapAddRule = map;
         }
@@ -130,7 +130,7 @@ internal partial class Module1
         if (_messageMapBatchTest == null)
         {
             AFX_MSGMAP* map = CreateMessageMap(3);
-            SetMessageMapEntry(map, 0, 273, 0, 1037, 1037, 1, (delegate*<CBatchTest*, void>)&OnOkBatchTest);
+            SetMessageMapEntry(map, 0, 273, 0, 1037, 1037, 1, (delegate*<CBatchTest*, void>)&OnRunBatchTest);
             SetMessageMapEntry(map, 1, 273, 0, 2, 2, 1, (delegate*<CBatchTest*, void>)&OnCloseBatchTest);
             SetMessageMapEntry(map, 2, 83, 0, 0, 0, 4, (delegate*<CBatchTest*, tagHELPINFO*, int>)&OnHelpInfoBatchTest);
             _messageMapBatchTest = map;
@@ -145,7 +145,7 @@ internal partial class Module1
         if (_messageMapAboutDlg == null)
         {
             AFX_MSGMAP* map = CreateMessageMap(2);
-            SetMessageMapEntry(map, 0, 273, 0, 1001, 1001, 1, (delegate*<CAboutDlg*, void>)&OnAboutButton);
+            SetMessageMapEntry(map, 0, 273, 0, 1001, 1001, 1, (delegate*<CAboutDlg*, void>)&OnLibCheckAboutDlg);
             SetMessageMapEntry(map, 1, 83, 0, 0, 0, 4, (delegate*<CAboutDlg*, tagHELPINFO*, int>)&OnHelpInfoAboutDlg);
             _messageMapAboutDlg = map;
         }
@@ -290,7 +290,7 @@ internal partial class Module1
 
     internal unsafe static void UpdateControlStates(CPhonetXEditorDlg* _p_)
     {
-        int enable = SetItemFlags((CListCtrl*)((byte*)_p_ + 640UL), -1, 2) >= 0 ? 1 : 0;
+        int enable = GetNextItem((CListCtrl*)((byte*)_p_ + 640UL), -1, 2) >= 0 ? 1 : 0;
         foreach (int id in new[] { 1010, 1003, 1008, 1006, 1007, 1018, 1005 })
         {
             EnableWindow(GetSafeHwnd(GetDlgItem((CWnd*)_p_, id)), enable);
@@ -310,7 +310,7 @@ internal partial class Module1
     internal unsafe static void LoadSelectedRule(CPhonetXEditorDlg* _p_)
     {
         CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
-        int row = SetItemFlags(list, -1, 2);
+        int row = GetNextItem(list, -1, 2);
         uint data = 0;
         NativeValue text;
         for (int column = 0; column < 2; column++)
@@ -504,7 +504,7 @@ internal partial class Module1
             CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
             int row = GetItemCount(list);
             InsertRuleRow(list, row, GetStringBufferW((NativeSimpleString*)((byte*)dlg + 128UL)), GetStringBufferW((NativeSimpleString*)((byte*)dlg + 132UL)), 7, 1);
-            int selected = SetItemFlags(list, -1, 2);
+            int selected = GetNextItem(list, -1, 2);
             if (selected >= 0)
             {
                 SetListItemState(list, selected, 0, 3);

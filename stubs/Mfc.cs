@@ -591,7 +591,7 @@ namespace Stubs
 		// --- list, combo box and slider controls ---
 		static List ListOf(void* w) => (List)Window((CWnd*)w);
 
-		public static int SetListColumn(CListCtrl* l, int column, ushort* heading, int format, int width, int subItem)
+		public static int InsertListColumn(CListCtrl* l, int column, ushort* heading, int format, int width, int subItem)
 		{
 			ListOf(l).Columns.Insert(column, new string((char*)heading), width);
 			return column;

@@ -27,7 +27,7 @@ public unsafe class StartTests
 		Module1.ResetAppExitFlag();
 		CrtDetails.LanguageSupport support;
 		Module1.InitLanguageSupport(&support);
-		Module1.RunProcessUnloadHandler(&support);
+		Module1.LoadModule(&support);
 		Assert.True(Module1.IsInitialized());
 		Assert.False(Module1.IsStartupInProgress());
 		Register(ref Module1.__onexitend_app_domain, &AppDomainExit);
