@@ -71,14 +71,14 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1078", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern ushort* GetStringBuffer(NativeSimpleString* p0);
+    public unsafe static extern ushort* GetStringBuffer(CSimpleString* p0);
 
 
     [DllImport("*", EntryPoint = "#1083", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [return: MarshalAs(UnmanagedType.U1)]
-    public unsafe static extern bool IsStringEmpty(NativeSimpleString* p0);
+    public unsafe static extern bool IsStringEmpty(CSimpleString* p0);
 
 
     [DllImport("*", EntryPoint = "#3965", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -108,7 +108,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#3471", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void SetWindowText(CWnd* p0, NativeValue* p1);
+    public unsafe static extern void SetWindowText(CWnd* p0, CString* p1);
 
 
     [DllImport("*", EntryPoint = "#3622", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -120,7 +120,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1079", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AppendString(NativeValue* p0, sbyte* p1);
+    public unsafe static extern CString* AppendString(CString* p0, sbyte* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -252,13 +252,13 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#6016", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void DDX_Text(CDataExchange* p0, int p1, NativeValue* p2);
+    public unsafe static extern void DDX_Text(CDataExchange* p0, int p1, CString* p2);
 
 
     [DllImport("*", EntryPoint = "#2004", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AppendWideString(NativeValue* p0, ushort* p1);
+    public unsafe static extern CString* AppendWideString(CString* p0, ushort* p1);
 
 
     [DllImport("*", EntryPoint = "#3012", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -306,19 +306,19 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1085", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern ushort* GetStringBufferW(NativeSimpleString* p0);
+    public unsafe static extern ushort* GetStringBufferW(CSimpleString* p0);
 
 
     [DllImport("*", EntryPoint = "#1181", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void ReleaseString(NativeValue* p0);
+    public unsafe static extern void ReleaseString(CString* p0);
 
 
     [DllImport("*", EntryPoint = "#1189", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* DetachString(NativeValue* p0);
+    public unsafe static extern CString* DetachString(CString* p0);
 
 
     [DllImport("*", EntryPoint = "#1208", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -348,19 +348,19 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1186", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignString(NativeValue* p0, NativeSimpleString* p1);
+    public unsafe static extern CString* AssignString(CString* p0, CSimpleString* p1);
 
 
     [DllImport("*", EntryPoint = "#1186", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignWideString(NativeValue* p0, ushort* p1);
+    public unsafe static extern CString* AssignWideString(CString* p0, ushort* p1);
 
 
     [DllImport("*", EntryPoint = "#1186", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignAnsiString(NativeValue* p0, sbyte* p1);
+    public unsafe static extern CString* AssignAnsiString(CString* p0, sbyte* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -420,7 +420,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* ToWideString(NativeValue* p0, sbyte* p1);
+    public unsafe static extern CString* ToWideString(CString* p0, sbyte* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -516,7 +516,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#2004", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* EncodeString(CEncoding* p0, NativeValue* p1, int p2);
+    public unsafe static extern CString* EncodeString(CEncoding* p0, CString* p1, int p2);
 
 
     [DllImport("*", EntryPoint = "#2008", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -540,13 +540,13 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1186", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* ConcatString(NativeValue* p0, NativeValue* p1);
+    public unsafe static extern CString* ConcatString(CString* p0, CString* p1);
 
 
     [DllImport("*", EntryPoint = "#13043", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* SetFileDialogTitle(CFileDialog* p0, NativeValue* p1);
+    public unsafe static extern CString* SetFileDialogTitle(CFileDialog* p0, CString* p1);
 
 
     [DllImport("*", EntryPoint = "#13048", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -595,19 +595,19 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#9097", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int CompareString(NativeValue* p0, ushort* p1);
+    public unsafe static extern int CompareString(CString* p0, ushort* p1);
 
 
     [DllImport("*", EntryPoint = "#2000", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* CopyStringObject(NativeValue* p0);
+    public unsafe static extern CString* CopyStringObject(CString* p0);
 
 
     [DllImport("*", EntryPoint = "#3012", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AppendWideChars(NativeValue* p0, ushort* p1);
+    public unsafe static extern CString* AppendWideChars(CString* p0, ushort* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -625,7 +625,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#388", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* FormatString(NativeValue* p0, ushort* p1);
+    public unsafe static extern CString* FormatString(CString* p0, ushort* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -643,7 +643,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* ToWideStringFromDfb(NativeValue* p0, DfbString* p1);
+    public unsafe static extern CString* ToWideStringFromDfb(CString* p0, DfbString* p1);
 
 
     [DllImport("*", EntryPoint = "#1207", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -661,7 +661,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1192", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void SetAtStringArray(CStringArray* p0, int p1, NativeValue* p2);
+    public unsafe static extern void SetAtStringArray(CStringArray* p0, int p1, CString* p2);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -697,7 +697,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1180", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* FormatAnsiString(NativeValue* p0, sbyte* p1);
+    public unsafe static extern CString* FormatAnsiString(CString* p0, sbyte* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -757,7 +757,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#778", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int CompareStringNoCase(NativeValue* p0, ushort* p1);
+    public unsafe static extern int CompareStringNoCase(CString* p0, ushort* p1);
 
 
     [DllImport("userpdb.dll", EntryPoint = "#179", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -788,7 +788,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1158", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignStringObject(NativeValue* p0, NativeValue* p1);
+    public unsafe static extern CString* AssignStringObject(CString* p0, CString* p1);
 
 
     [DllImport("userpdb.dll", EntryPoint = "#111", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -849,61 +849,61 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#116", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int ParseCommandFlag(CCommandLineInfoEx* p0, ushort* p1, NativeValue* p2);
+    public unsafe static extern int ParseCommandFlag(CCommandLineInfoEx* p0, ushort* p1, CString* p2);
 
 
     [DllImport("*", EntryPoint = "#725", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* ExtractStringPart(NativeValue* p0, NativeValue* p1, ushort* p2, int* p3);
+    public unsafe static extern CString* ExtractStringPart(CString* p0, CString* p1, ushort* p2, int* p3);
 
 
     [DllImport("*", EntryPoint = "#1214", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int FindChar(NativeValue* p0, ushort p1);
+    public unsafe static extern int FindChar(CString* p0, ushort p1);
 
 
     [DllImport("*", EntryPoint = "#192", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* SubstringFrom(NativeValue* p0, NativeValue* p1, int p2);
+    public unsafe static extern CString* SubstringFrom(CString* p0, CString* p1, int p2);
 
 
     [DllImport("*", EntryPoint = "reserved_heap_alloc", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* SubstringTo(NativeValue* p0, NativeValue* p1, int p2);
+    public unsafe static extern CString* SubstringTo(CString* p0, CString* p1, int p2);
 
 
     [DllImport("*", EntryPoint = "#1262", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* MidString(NativeValue* p0, NativeValue* p1, int p2);
+    public unsafe static extern CString* MidString(CString* p0, CString* p1, int p2);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void FormatWideBuffer(NativeSimpleString* p0, ushort* p1, int p2, ushort* p3, int p4);
+    public unsafe static extern void FormatWideBuffer(CSimpleString* p0, ushort* p1, int p2, ushort* p3, int p4);
 
 
     [DllImport("mfc42u.dll", EntryPoint = "#573", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignStringManaged(NativeValue* p0, IAtlStringMgr* p1);
+    public unsafe static extern CString* AssignStringManaged(CString* p0, IAtlStringMgr* p1);
 
 
     [DllImport("*", EntryPoint = "#2689", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* AssignAnsiStringManaged(NativeValue* p0, sbyte* p1, IAtlStringMgr* p2);
+    public unsafe static extern CString* AssignAnsiStringManaged(CString* p0, sbyte* p1, IAtlStringMgr* p2);
 
 
     [DllImport("*", EntryPoint = "#1119", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern IAtlStringMgr* GetStringManager(NativeValue* p0);
+    public unsafe static extern IAtlStringMgr* GetStringManager(CString* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -1251,7 +1251,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* GetFileLocale(NativeValue* p0, NativeValue* p1, NativeValue* p2, NativeValue* p3, NativeValue* p4);
+    public unsafe static extern CString* GetFileLocale(CString* p0, CString* p1, CString* p2, CString* p3, CString* p4);
 
 
     [DllImport("user32.dll", EntryPoint = "KillTimer", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1353,7 +1353,7 @@ internal partial class Module1
     [DllImport("userpdb.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* GetQKBDescription(NativeValue* p0, ushort* p1);
+    public unsafe static extern CString* GetQKBDescription(CString* p0, ushort* p1);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -1365,7 +1365,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void SetStringBufferLength(NativeSimpleString* p0, int p1);
+    public unsafe static extern void SetStringBufferLength(CSimpleString* p0, int p1);
 
 
     [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -1413,7 +1413,7 @@ internal partial class Module1
     [DllImport("mfc42u.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void DDV_MaxChars(CDataExchange* p0, NativeValue* p1, int p2);
+    public unsafe static extern void DDV_MaxChars(CDataExchange* p0, CString* p1, int p2);
 
 
     [DllImport("mfc42u.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1557,7 +1557,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void GetAboutText(NativeValue* p0);
+    public unsafe static extern void GetAboutText(CString* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -1569,13 +1569,13 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int GetStringLength(NativeSimpleString* p0);
+    public unsafe static extern int GetStringLength(CSimpleString* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern int ResizeStringBuffer(NativeValue* p0, uint p1);
+    public unsafe static extern int ResizeStringBuffer(CString* p0, uint p1);
 
 
     [DllImport("KERNELBASE", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1617,7 +1617,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1118", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeSimpleString* AttachStringManager(NativeSimpleString* p0, IAtlStringMgr* p1);
+    public unsafe static extern CSimpleString* AttachStringManager(CSimpleString* p0, IAtlStringMgr* p1);
 
 
     [DllImport("mfc42u.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1629,7 +1629,7 @@ internal partial class Module1
     [DllImport("*", EntryPoint = "#1183", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern void ReleaseStringBuffer(NativeSimpleString* p0);
+    public unsafe static extern void ReleaseStringBuffer(CSimpleString* p0);
 
 
     [DllImport("*", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
@@ -1740,8 +1740,8 @@ internal partial class Module1
 
     internal unsafe static void DoDataExchangeAddRule(CAddRule* _p_, CDataExchange* pDX)
     {
-        DDX_Text(pDX, 1023, (NativeValue*)((byte*)_p_ + 128UL));
-        DDX_Text(pDX, 1022, (NativeValue*)((byte*)_p_ + 132UL));
+        DDX_Text(pDX, 1023, (CString*)((byte*)_p_ + 128UL));
+        DDX_Text(pDX, 1022, (CString*)((byte*)_p_ + 132UL));
     }
 
 
@@ -1930,9 +1930,9 @@ internal partial class Module1
 
     internal unsafe static void DoDataExchangeBatchTest(CBatchTest* _p_, CDataExchange* pDX)
     {
-        DDX_Text(pDX, 1028, (NativeValue*)((byte*)_p_ + 128UL));
-        DDX_Text(pDX, 1024, (NativeValue*)((byte*)_p_ + 132UL));
-        DDX_Text(pDX, 1026, (NativeValue*)((byte*)_p_ + 136UL));
+        DDX_Text(pDX, 1028, (CString*)((byte*)_p_ + 128UL));
+        DDX_Text(pDX, 1024, (CString*)((byte*)_p_ + 132UL));
+        DDX_Text(pDX, 1026, (CString*)((byte*)_p_ + 136UL));
         DDX_Control(pDX, 1036, (CWnd*)((byte*)_p_ + 140UL));
         DDX_Control(pDX, 1037, (CWnd*)((byte*)_p_ + 224UL));
     }
@@ -2056,9 +2056,9 @@ internal partial class Module1
     }
 
 
-    internal unsafe static int CompareStringObjects(NativeValue* pstr1, NativeValue* pstr2)
+    internal unsafe static int CompareStringObjects(CString* pstr1, CString* pstr2)
     {
-        return CompareString(pstr1, GetStringBufferW((NativeSimpleString*)pstr2));
+        return CompareString(pstr1, GetStringBufferW((CSimpleString*)pstr2));
     }
 
 
@@ -2069,19 +2069,19 @@ internal partial class Module1
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool StringsEqual(NativeValue* str1, NativeValue* str2)
+    internal unsafe static bool StringsEqual(CString* str1, CString* str2)
     {
-        return CompareString(str1, GetStringBufferW((NativeSimpleString*)str2)) == 0;
+        return CompareString(str1, GetStringBufferW((CSimpleString*)str2)) == 0;
     }
 
 
-    internal unsafe static NativeValue* GetStringArrayData(CStringArray* _p_)
+    internal unsafe static CString* GetStringArrayData(CStringArray* _p_)
     {
-        return (NativeValue*)(*(int*)((byte*)_p_ + 4UL));
+        return (CString*)(*(int*)((byte*)_p_ + 4UL));
     }
 
 
-    internal unsafe static NativeValue* GetStringAtIndex(CStringArray* _p_, int nIndex)
+    internal unsafe static CString* GetStringAtIndex(CStringArray* _p_, int nIndex)
     {
         if (nIndex >= 0)
         {
@@ -2089,7 +2089,7 @@ internal partial class Module1
             if (num > nIndex)
             {
                 int num2 = *(int*)((byte*)_p_ + 4UL);
-                return (NativeValue*)(nIndex * 4 + num2);
+                return (CString*)(nIndex * 4 + num2);
             }
         }
 
@@ -2098,7 +2098,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static NativeValue* GetStringAtIndexRef(CStringArray* _p_, int nIndex)
+    internal unsafe static CString* GetStringAtIndexRef(CStringArray* _p_, int nIndex)
     {
         if (nIndex >= 0)
         {
@@ -2106,7 +2106,7 @@ internal partial class Module1
             if (num > nIndex)
             {
                 int num2 = *(int*)((byte*)_p_ + 4UL);
-                return (NativeValue*)(nIndex * 4 + num2);
+                return (CString*)(nIndex * 4 + num2);
             }
         }
 
@@ -2121,7 +2121,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static int AddStringToArray(CStringArray* _p_, NativeValue* newElement)
+    internal unsafe static int AddStringToArray(CStringArray* _p_, CString* newElement)
     {
         int num = *(int*)((byte*)_p_ + 8UL);
         SetAtStringArray(_p_, num, newElement);
@@ -2235,11 +2235,11 @@ internal partial class Module1
         DDX_Check(pDX, 1008, (int*)((byte*)_p_ + 608UL));
         DDX_Check(pDX, 1006, (int*)((byte*)_p_ + 612UL));
         DDX_Check(pDX, 1007, (int*)((byte*)_p_ + 616UL));
-        DDX_Text(pDX, 1010, (NativeValue*)((byte*)_p_ + 620UL));
-        DDX_Text(pDX, 1003, (NativeValue*)((byte*)_p_ + 624UL));
-        DDX_Text(pDX, 1011, (NativeValue*)((byte*)_p_ + 628UL));
-        DDX_Text(pDX, 1002, (NativeValue*)((byte*)_p_ + 632UL));
-        NativeValue* pValue = (NativeValue*)((byte*)_p_ + 636UL);
+        DDX_Text(pDX, 1010, (CString*)((byte*)_p_ + 620UL));
+        DDX_Text(pDX, 1003, (CString*)((byte*)_p_ + 624UL));
+        DDX_Text(pDX, 1011, (CString*)((byte*)_p_ + 628UL));
+        DDX_Text(pDX, 1002, (CString*)((byte*)_p_ + 632UL));
+        CString* pValue = (CString*)((byte*)_p_ + 636UL);
         DDX_Text(pDX, 1018, pValue);
         DDV_MaxChars(pDX, pValue, 3);
     }
@@ -2296,7 +2296,7 @@ internal partial class Module1
         *(int*)((byte*)_p_ + 116UL) = (int)session;
         DfbString text;
         ConstructDfbString(&text);
-        AssignDfbString(&text, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 136UL)));
+        AssignDfbString(&text, GetStringBufferW((CSimpleString*)((byte*)_p_ + 136UL)));
         if (df_qkb_path_set(session, GetDfbStringBuffer(&text)) != 0)
         {
             FreeDfbString(&text);
@@ -2308,7 +2308,7 @@ internal partial class Module1
         df_lock* lockHandle;
         df_lock_init(session, &lockHandle);
         *(int*)((byte*)_p_ + 124UL) = (int)lockHandle;
-        AssignDfbString(&text, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
+        AssignDfbString(&text, GetStringBufferW((CSimpleString*)((byte*)_p_ + 132UL)));
         bool exists = df_phonetx_edit(session, GetDfbStringBuffer(&text), lockHandle) == 0;
         FreeDfbString(&text);
         *(sbyte*)((byte*)_p_ + 122UL) = (sbyte)(exists ? 1 : 0);
@@ -2316,11 +2316,11 @@ internal partial class Module1
         sbyte* description = stackalloc sbyte[256];
         CComboBox* combo = (CComboBox*)GetDlgItem((CWnd*)_p_, 1002);
         ResetContent(combo);
-        NativeValue wide;
+        CString wide;
         for (uint code = 1; df_locale_iso_name_get_by_code(session, code, iso) == 0; code++)
         {
             ToWideString(&wide, iso);
-            AddComboString(combo, GetStringBufferW((NativeSimpleString*)&wide));
+            AddComboString(combo, GetStringBufferW((CSimpleString*)&wide));
             ReleaseString(&wide);
         }
 
@@ -2328,17 +2328,17 @@ internal partial class Module1
         {
             uint code, count;
             df_phonetx_edit_locale_info_get(session, iso, description, &code);
-            AssignAnsiString((NativeValue*)((byte*)_p_ + 632UL), iso);
-            AssignAnsiString((NativeValue*)((byte*)_p_ + 628UL), description);
+            AssignAnsiString((CString*)((byte*)_p_ + 632UL), iso);
+            AssignAnsiString((CString*)((byte*)_p_ + 628UL), description);
             df_phonetx_edit_rule_count_get(session, &count);
             for (uint i = 0; i < count; i++)
             {
                 int flags, times;
                 df_phonetx_edit_rule_get(session, i, iso, description, &flags, &times);
-                NativeValue pattern;
+                CString pattern;
                 ToWideString(&pattern, iso);
                 ToWideString(&wide, description);
-                InsertRuleRow(list, (int)i, GetStringBufferW((NativeSimpleString*)&pattern), GetStringBufferW((NativeSimpleString*)&wide), flags, times);
+                InsertRuleRow(list, (int)i, GetStringBufferW((CSimpleString*)&pattern), GetStringBufferW((CSimpleString*)&wide), flags, times);
                 ReleaseString(&pattern);
                 ReleaseString(&wide);
             }
@@ -2459,7 +2459,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool ValidateAndSave(CPhonetXEditorDlg* _p_)
     {
-        if (IsStringEmpty((NativeSimpleString*)((byte*)_p_ + 132UL)))
+        if (IsStringEmpty((CSimpleString*)((byte*)_p_ + 132UL)))
         {
             return false;
         }
@@ -2496,7 +2496,7 @@ internal partial class Module1
     internal unsafe static void OnSpinCountChanged(CPhonetXEditorDlg* _p_)
     {
         UpdateData((CWnd*)_p_, 1);
-        int num = _wtoi(GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 636UL)));
+        int num = _wtoi(GetStringBufferW((CSimpleString*)((byte*)_p_ + 636UL)));
         if (num < 1)
         {
             SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 772UL)), 1029, 1, 1);
@@ -2575,7 +2575,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static AnsiToWideBuffer* InitFixedString(AnsiToWideBuffer* _p_, sbyte* psz)
+    internal unsafe static CA2W* InitFixedString(CA2W* _p_, sbyte* psz)
     {
         *(int*)_p_ = (int)((byte*)_p_ + 4);
         ConvertAnsiToWide(_p_, psz, 3U);
@@ -2583,7 +2583,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void FreeFixedString(AnsiToWideBuffer* _p_)
+    internal unsafe static void FreeFixedString(CA2W* _p_)
     {
         ushort* ptr = (ushort*)(*(int*)_p_);
         if ((byte*)ptr != (byte*)_p_ + 4UL)
@@ -2593,16 +2593,16 @@ internal partial class Module1
     }
 
 
-    internal unsafe static ushort* GetFixedStringBuffer(AnsiToWideBuffer* _p_)
+    internal unsafe static ushort* GetFixedStringBuffer(CA2W* _p_)
     {
         return (ushort*)(*(int*)_p_);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool StringsEqualCase(NativeValue* str1, NativeValue* str2)
+    internal unsafe static bool StringsEqualCase(CString* str1, CString* str2)
     {
         bool result;
-        if (CompareString(str1, GetStringBufferW((NativeSimpleString*)str2)) == 0)
+        if (CompareString(str1, GetStringBufferW((CSimpleString*)str2)) == 0)
         {
             result = true;
         }
@@ -2615,7 +2615,7 @@ internal partial class Module1
     }
 
 
-    internal unsafe static void ConvertAnsiToWide(AnsiToWideBuffer* _p_, sbyte* psz, uint nCodePage)
+    internal unsafe static void ConvertAnsiToWide(CA2W* _p_, sbyte* psz, uint nCodePage)
     {
         if (psz != null)
         {
@@ -3290,7 +3290,7 @@ internal partial class Module1
     [SpecialName]
     internal static unsafe CArchive* AssignArchive(CArchive* _p_, CArchive* arSrc)
     {
-        DetachString((NativeValue*)((byte*)_p_ + 20UL));
+        DetachString((CString*)((byte*)_p_ + 20UL));
         return _p_;
     }
 

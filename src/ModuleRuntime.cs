@@ -178,11 +178,11 @@ internal partial class Module1
             {
                 if (args[i] == "-qkb")
                 {
-                    AssignWideString((NativeValue*)((byte*)dlg + 136UL), (ushort*)value);
+                    AssignWideString((CString*)((byte*)dlg + 136UL), (ushort*)value);
                 }
                 else if (args[i] == "-phonetx")
                 {
-                    AssignWideString((NativeValue*)((byte*)dlg + 132UL), (ushort*)value);
+                    AssignWideString((CString*)((byte*)dlg + 132UL), (ushort*)value);
                 }
             }
         }

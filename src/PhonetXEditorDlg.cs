@@ -26,7 +26,7 @@ internal partial class Module1
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    public unsafe static extern NativeValue* GetItemText(CListCtrl* p0, NativeValue* p1, int p2, int p3);
+    public unsafe static extern CString* GetItemText(CListCtrl* p0, CString* p1, int p2, int p3);
 
 
     [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -169,7 +169,7 @@ internal partial class Module1
     {
         foreach (int offset in offsets)
         {
-            AttachStringManager((NativeSimpleString*)((byte*)_p_ + offset), GetStringManagerInstance());
+            AttachStringManager((CSimpleString*)((byte*)_p_ + offset), GetStringManagerInstance());
         }
     }
 
@@ -261,11 +261,11 @@ internal partial class Module1
         int code;
         sbyte* message = stackalloc sbyte[256];
         df_error_info_get(session, &code, message);
-        NativeValue text;
+        CString text;
         ToWideString(&text, message);
         fixed (char* caption = "PhonetX Editor")
         {
-            MessageBoxFromWindow(_p_, GetStringBufferW((NativeSimpleString*)&text), (ushort*)caption, 16U);
+            MessageBoxFromWindow(_p_, GetStringBufferW((CSimpleString*)&text), (ushort*)caption, 16U);
         }
 
         ReleaseString(&text);
@@ -312,18 +312,18 @@ internal partial class Module1
         CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
         int row = GetNextItem(list, -1, 2);
         uint data = 0;
-        NativeValue text;
+        CString text;
         for (int column = 0; column < 2; column++)
         {
             if (row >= 0)
             {
                 GetItemText(list, &text, row, column);
-                AssignStringObject((NativeValue*)((byte*)_p_ + 620UL + column * 4), &text);
+                AssignStringObject((CString*)((byte*)_p_ + 620UL + column * 4), &text);
                 ReleaseString(&text);
             }
             else
             {
-                AssignWideString((NativeValue*)((byte*)_p_ + 620UL + column * 4), null);
+                AssignWideString((CString*)((byte*)_p_ + 620UL + column * 4), null);
             }
         }
 
@@ -337,7 +337,7 @@ internal partial class Module1
         *(int*)((byte*)_p_ + 616UL) = (int)(data >> 2 & 1);
         fixed (char* count = row >= 0 ? (data >> 16).ToString() : "")
         {
-            AssignWideString((NativeValue*)((byte*)_p_ + 636UL), (ushort*)count);
+            AssignWideString((CString*)((byte*)_p_ + 636UL), (ushort*)count);
         }
 
         UpdateData((CWnd*)_p_, 0);
@@ -363,7 +363,7 @@ internal partial class Module1
         int row = *(int*)((byte*)_p_ + 128UL);
         if (row >= 0)
         {
-            if (IsStringEmpty((NativeSimpleString*)((byte*)_p_ + 620UL)))
+            if (IsStringEmpty((CSimpleString*)((byte*)_p_ + 620UL)))
             {
                 ShowMessage((CWnd*)_p_, "A rule needs a pattern.");
                 return false;
@@ -371,8 +371,8 @@ internal partial class Module1
 
             CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
             int flags = (*(int*)((byte*)_p_ + 608UL) != 0 ? 1 : 0) | (*(int*)((byte*)_p_ + 612UL) != 0 ? 2 : 0) | (*(int*)((byte*)_p_ + 616UL) != 0 ? 4 : 0);
-            SetListItemText(list, row, 0, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 620UL)));
-            SetListItemText(list, row, 1, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 624UL)));
+            SetListItemText(list, row, 0, GetStringBufferW((CSimpleString*)((byte*)_p_ + 620UL)));
+            SetListItemText(list, row, 1, GetStringBufferW((CSimpleString*)((byte*)_p_ + 624UL)));
             SetItemData(list, row, (uint)(GetSliderPos((CSliderCtrl*)((byte*)_p_ + 740UL)) << 16 | flags));
         }
 
@@ -390,9 +390,9 @@ internal partial class Module1
         ConstructDfbString(&name);
         ConstructDfbString(&iso);
         ConstructDfbString(&description);
-        AssignDfbString(&name, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
-        AssignDfbString(&iso, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 632UL)));
-        AssignDfbString(&description, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 628UL)));
+        AssignDfbString(&name, GetStringBufferW((CSimpleString*)((byte*)_p_ + 132UL)));
+        AssignDfbString(&iso, GetStringBufferW((CSimpleString*)((byte*)_p_ + 632UL)));
+        AssignDfbString(&description, GetStringBufferW((CSimpleString*)((byte*)_p_ + 628UL)));
         int result = df_phonetx_create(session, GetDfbStringBuffer(&name), id);
         if (result == 0)
         {
@@ -406,12 +406,12 @@ internal partial class Module1
             int count = GetItemCount(list);
             for (int row = 0; row < count && result == 0; row++)
             {
-                NativeValue text;
+                CString text;
                 GetItemText(list, &text, row, 0);
-                AssignDfbString(&iso, GetStringBufferW((NativeSimpleString*)&text));
+                AssignDfbString(&iso, GetStringBufferW((CSimpleString*)&text));
                 ReleaseString(&text);
                 GetItemText(list, &text, row, 1);
-                AssignDfbString(&description, GetStringBufferW((NativeSimpleString*)&text));
+                AssignDfbString(&description, GetStringBufferW((CSimpleString*)&text));
                 ReleaseString(&text);
                 uint data = GetItemData(list, row);
                 uint index;
@@ -475,8 +475,8 @@ internal partial class Module1
         DfbString name, iso;
         ConstructDfbString(&name);
         ConstructDfbString(&iso);
-        AssignDfbString(&name, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
-        AssignDfbString(&iso, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 632UL)));
+        AssignDfbString(&name, GetStringBufferW((CSimpleString*)((byte*)_p_ + 132UL)));
+        AssignDfbString(&iso, GetStringBufferW((CSimpleString*)((byte*)_p_ + 632UL)));
         int result = df_phonetx_edit_new(session, GetDfbStringBuffer(&name), GetDfbStringBuffer(&iso), (df_lock*)(*(int*)((byte*)_p_ + 124UL)));
         FreeDfbString(&name);
         FreeDfbString(&iso);
@@ -503,7 +503,7 @@ internal partial class Module1
         {
             CListCtrl* list = (CListCtrl*)((byte*)_p_ + 640UL);
             int row = GetItemCount(list);
-            InsertRuleRow(list, row, GetStringBufferW((NativeSimpleString*)((byte*)dlg + 128UL)), GetStringBufferW((NativeSimpleString*)((byte*)dlg + 132UL)), 7, 1);
+            InsertRuleRow(list, row, GetStringBufferW((CSimpleString*)((byte*)dlg + 128UL)), GetStringBufferW((CSimpleString*)((byte*)dlg + 132UL)), 7, 1);
             int selected = GetNextItem(list, -1, 2);
             if (selected >= 0)
             {
@@ -518,8 +518,8 @@ internal partial class Module1
             SetModified(_p_, true);
         }
 
-        ReleaseString((NativeValue*)((byte*)dlg + 128UL));
-        ReleaseString((NativeValue*)((byte*)dlg + 132UL));
+        ReleaseString((CString*)((byte*)dlg + 128UL));
+        ReleaseString((CString*)((byte*)dlg + 132UL));
         FreeObject(dlg);
     }
 
@@ -528,7 +528,7 @@ internal partial class Module1
     {
         UpdateData((CWnd*)_p_, 1);
         CWnd* ok = GetDlgItem((CWnd*)_p_, 1);
-        if (IsStringEmpty((NativeSimpleString*)((byte*)_p_ + 128UL)))
+        if (IsStringEmpty((CSimpleString*)((byte*)_p_ + 128UL)))
         {
             EnableWindowFalse(ok);
         }
@@ -549,8 +549,8 @@ internal partial class Module1
         DfbString inputPath, outputPath;
         ConstructDfbString(&inputPath);
         ConstructDfbString(&outputPath);
-        AssignDfbString(&inputPath, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 128UL)));
-        AssignDfbString(&outputPath, GetStringBufferW((NativeSimpleString*)((byte*)_p_ + 132UL)));
+        AssignDfbString(&inputPath, GetStringBufferW((CSimpleString*)((byte*)_p_ + 128UL)));
+        AssignDfbString(&outputPath, GetStringBufferW((CSimpleString*)((byte*)_p_ + 132UL)));
         np_textfile* input;
         np_textfile* output;
         sbyte* line = stackalloc sbyte[256];

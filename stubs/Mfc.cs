@@ -484,7 +484,7 @@ namespace Stubs
 			return Child(Window((CWnd*)*(int*)((byte*)dx + 4)), id);
 		}
 
-		public static void DDX_Text(CDataExchange* dx, int id, NativeValue* value)
+		public static void DDX_Text(CDataExchange* dx, int id, CString* value)
 		{
 			Control c = DataControl(dx, id, out bool save);
 			if (save) Strings.Set(value, c.Text);
@@ -508,7 +508,7 @@ namespace Stubs
 			}
 		}
 
-		public static void DDV_MaxChars(CDataExchange* dx, NativeValue* value, int count)
+		public static void DDV_MaxChars(CDataExchange* dx, CString* value, int count)
 		{
 			if (*(int*)dx == 0) return;
 			if (Strings.Get(value).Length > count)
@@ -629,7 +629,7 @@ namespace Stubs
 			return 1;
 		}
 
-		public static NativeValue* GetItemText(CListCtrl* l, NativeValue* result, int item, int subItem)
+		public static CString* GetItemText(CListCtrl* l, CString* result, int item, int subItem)
 		{
 			*(int*)result = 0;
 			Strings.Set(result, ListOf(l).Items[item].SubItems[subItem].Text);

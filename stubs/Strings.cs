@@ -1,4 +1,4 @@
-// Stand-in for MFC's CString (NativeValue: the arena address of NUL-terminated UTF-16 text) and
+// Stand-in for MFC's CString (the arena address of NUL-terminated UTF-16 text) and
 // for the DataFlux string DfbString (the arena address of NUL-terminated UTF-8 text).
 using System.Text;
 using NativeInterop;
@@ -40,46 +40,46 @@ namespace Stubs
 
 		public static IAtlStringMgr* AfxGetStringManager() => manager != null ? manager : manager = (IAtlStringMgr*)Crt.AllocateMemory(4);
 
-		public static NativeSimpleString* AttachStringManager(NativeSimpleString* s, IAtlStringMgr* mgr)
+		public static CSimpleString* AttachStringManager(CSimpleString* s, IAtlStringMgr* mgr)
 		{
 			*(int*)s = 0;
 			Set(s, "");
 			return s;
 		}
 
-		public static void ReleaseString(NativeValue* s)
+		public static void ReleaseString(CString* s)
 		{
 			Crt.FreeMemoryBlock((void*)*(int*)s);
 			*(int*)s = 0;
 		}
 
-		public static NativeValue* AssignWideString(NativeValue* s, ushort* text)
+		public static CString* AssignWideString(CString* s, ushort* text)
 		{
 			Set(s, text == null ? "" : new string((char*)text));
 			return s;
 		}
 
-		public static NativeValue* AssignStringObject(NativeValue* s, NativeValue* source)
+		public static CString* AssignStringObject(CString* s, CString* source)
 		{
 			Set(s, Get(source));
 			return s;
 		}
 
-		public static NativeValue* AssignAnsiString(NativeValue* s, sbyte* text)
+		public static CString* AssignAnsiString(CString* s, sbyte* text)
 		{
 			Set(s, Utf8(text));
 			return s;
 		}
 
-		public static NativeValue* ToWideString(NativeValue* s, sbyte* text)
+		public static CString* ToWideString(CString* s, sbyte* text)
 		{
 			*(int*)s = 0;
 			Set(s, Utf8(text));
 			return s;
 		}
 
-		public static ushort* GetStringBufferW(NativeSimpleString* s) => (ushort*)*(int*)s;
-		public static bool IsStringEmpty(NativeSimpleString* s) => Get(s).Length == 0;
+		public static ushort* GetStringBufferW(CSimpleString* s) => (ushort*)*(int*)s;
+		public static bool IsStringEmpty(CSimpleString* s) => Get(s).Length == 0;
 
 		public static DfbString* ConstructDfbString(DfbString* s)
 		{

@@ -8,16 +8,16 @@ namespace NativeInterop
 	[MiscellaneousBits(64)]
 	[NativeCppClass]
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct NativeValue
+	internal struct CString
 	{
 		[SpecialName]
-		public static unsafe void AssignFrom(NativeValue* target, NativeValue* source)
+		public static unsafe void AssignFrom(CString* target, CString* source)
 		{
 			Module1.AssignStringObject(target, source);
 		}
 
 		[SpecialName]
-		public static unsafe void Release(NativeValue* target)
+		public static unsafe void Release(CString* target)
 		{
 			Module1.ReleaseString(target);
 		}

@@ -229,7 +229,7 @@ namespace NativeInterop
 
 	[NativeCppClass]
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct NativeSimpleString
+	internal struct CSimpleString
 	{
 	}
 
@@ -243,7 +243,7 @@ namespace NativeInterop
 
 	[NativeCppClass]
 	[StructLayout(LayoutKind.Sequential, Size = 260)]
-	internal struct AnsiToWideBuffer
+	internal struct CA2W
 	{
 	}
 
