@@ -93,7 +93,7 @@ internal partial class Module1
     public unsafe static extern int EnableWindow(HWND__* p0, int p1);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void DisplayNewHTMLHelp(HWND__* p0, ushort* p1);
@@ -129,19 +129,19 @@ internal partial class Module1
     public unsafe static extern int df_error_info_get(df_session_info_* p0, int* p1, sbyte* p2);
 
 
-    [DllImport("#1", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int df_phonetx_prepare(df_session_info_* p0, uint p1);
 
 
-    [DllImport("#1", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int df_phonetx_unload(df_session_info_* p0, uint p1);
 
 
-    [DllImport("#1", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int df_phonetx_rule_add(df_session_info_* p0, uint p1, sbyte* p2, sbyte* p3, int p4, int p5, uint* p6);
@@ -153,7 +153,7 @@ internal partial class Module1
     public unsafe static extern int MessageBoxText(CWnd* p0, ushort* p1, ushort* p2, uint p3);
 
 
-    [DllImport("#1", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int df_phonetx_create(df_session_info_* p0, sbyte* p1, uint* p2);
@@ -171,7 +171,7 @@ internal partial class Module1
     public unsafe static extern void SetOwnerWindow(CWnd* p0, CWnd* p1);
 
 
-    [DllImport("jpn_kor_chn_hin_tha.public.vdll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void MoveWindow(CWnd* p0, int p1, int p2, int p3, int p4, int p5);
@@ -231,7 +231,7 @@ internal partial class Module1
     public unsafe static extern HFONT__* CreateFontIndirectW(tagLOGFONTW* p0);
 
 
-    [DllImport("#0", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void dfGetDataFont(tagLOGFONTW* p0);
@@ -297,7 +297,7 @@ internal partial class Module1
     public unsafe static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int AfxMessageBox(ushort* p0, uint p1, uint p2);
@@ -568,7 +568,7 @@ internal partial class Module1
         int p8);
 
 
-    [DllImport("olednn10.dll", EntryPoint = "DDX_Control", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "DDX_Control", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void DDX_Control(CDataExchange* p0, int p1, CWnd* p2);
@@ -760,19 +760,19 @@ internal partial class Module1
     public unsafe static extern int CompareStringNoCase(CString* p0, ushort* p1);
 
 
-    [DllImport("userpdb.dll", EntryPoint = "#179", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "#179", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int ExitInstance(CWinApp* p0);
 
 
-    [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void dfShutdownApp();
 
 
-    [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -791,7 +791,7 @@ internal partial class Module1
     public unsafe static extern CString* AssignStringObject(CString* p0, CString* p1);
 
 
-    [DllImport("userpdb.dll", EntryPoint = "#111", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "#111", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void ParseCommandLine(CWinApp* p0, CCommandLineInfo* p1);
@@ -809,13 +809,13 @@ internal partial class Module1
     public unsafe static extern void ShutdownBlueFusion(BlueFusionSingleton* p0);
 
 
-    [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void* AllocateMemory(uint p0);
 
 
-    [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -870,7 +870,7 @@ internal partial class Module1
     public unsafe static extern CString* SubstringFrom(CString* p0, CString* p1, int p2);
 
 
-    [DllImport("*", EntryPoint = "reserved_heap_alloc", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern CString* SubstringTo(CString* p0, CString* p1, int p2);
@@ -948,7 +948,7 @@ internal partial class Module1
     public unsafe static extern CFormatMsgGUI* CreateFormatMsgGUI();
 
 
-    [DllImport("olednn10.dll", EntryPoint = "#3672", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "#3672", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int PreTranslateDialogMessage(CDialog* p0, tagMSG* p1);
@@ -1188,13 +1188,13 @@ internal partial class Module1
     public static extern short GetKeyState(int p0);
 
 
-    [DllImport("olednn10.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void ResizerSetMinSize(CResizer* p0, CRect p1);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void ResizerInitDialog(CDialog* p0);
@@ -1266,13 +1266,13 @@ internal partial class Module1
     public unsafe static extern int EnableMenuItem(HMENU__* p0, uint p1, uint p2);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void ResizerAddControl(CResizer* p0, HWND__* p1, HWND__* p2, int p3, int p4, int p5, int p6, HWND__* p7);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void ResizerSetControlRect(CResizer* p0, HWND__* p1, CRect p2);
@@ -1350,7 +1350,7 @@ internal partial class Module1
     public unsafe static extern HMENU__* GetSystemMenu(HWND__* p0, int p1);
 
 
-    [DllImport("userpdb.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern CString* GetQKBDescription(CString* p0, ushort* p1);
@@ -1368,7 +1368,7 @@ internal partial class Module1
     public unsafe static extern void SetStringBufferLength(CSimpleString* p0, int p1);
 
 
-    [DllImport("dfCheckGraph.public.file.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("*", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int dfWriteIniFile(ushort* p0, ushort* p1, ushort* p2);
@@ -1488,13 +1488,13 @@ internal partial class Module1
     public unsafe static extern CToolBar* GetToolBarBase(CToolBar* p0);
 
 
-    [DllImport("olednn10.dll", EntryPoint = "#8224", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "#8224", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern void DestroyResizer(CResizer* p0);
 
 
-    [DllImport("olednn10.dll", EntryPoint = "#8228", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+    [DllImport("*", EntryPoint = "#8228", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern CResizer* GetResizerBase(CResizer* p0);
@@ -1655,7 +1655,7 @@ internal partial class Module1
     public unsafe static extern void* _getFiberPtrId();
 
 
-    [DllImport("msvcrt.dll", EntryPoint = "unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _amsg_exit(int p0);
@@ -1672,43 +1672,43 @@ internal partial class Module1
     public static extern void Sleep(uint p0);
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void ReportManagedError(string p0, Exception p1);
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void ReportErrorMessage(string p0);
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void ReportUnhandledError();
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void AddSuppressedException(Exception p0, Exception p1);
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void RegisterExitHandler(EventHandler p0);
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "__clrcall unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _cexit();
 
 
-    [DllImport("MSVCR80.dll", EntryPoint = "unknown_screenshot", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
