@@ -1765,17 +1765,7 @@ internal partial class Module1
 
     internal unsafe static int OnHelpInfoAddRule(CAddRule* _p_, tagHELPINFO* pHelpInfo)
     {
-        HWND__* result;
-        if (_p_ != null)
-        {
-            result = (HWND__*)(*(int*)((byte*)_p_ + 32UL));
-        }
-        else
-        {
-            result = null;
-        }
-
-        DisplayNewHTMLHelp(result, _addRuleHelpTopic);
+        DisplayNewHTMLHelp(GetSafeHwnd((CWnd*)_p_), _addRuleHelpTopic);
         return 1;
     }
 
@@ -1959,17 +1949,7 @@ internal partial class Module1
 
     internal unsafe static int OnHelpInfoBatchTest(CBatchTest* _p_, tagHELPINFO* pHelpInfo)
     {
-        HWND__* result;
-        if (_p_ != null)
-        {
-            result = (HWND__*)(*(int*)((byte*)_p_ + 32UL));
-        }
-        else
-        {
-            result = null;
-        }
-
-        DisplayNewHTMLHelp(result, _batchTestHelpTopic);
+        DisplayNewHTMLHelp(GetSafeHwnd((CWnd*)_p_), _batchTestHelpTopic);
         return 1;
     }
 
@@ -2007,7 +1987,7 @@ internal partial class Module1
 
     internal unsafe static CWaitCursor* BeginWaitCursor(CWaitCursor* _p_)
     {
-        BeginCmdTargetWaitCursor((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
+        BeginCmdTargetWaitCursor((CCmdTarget*)AfxGetApp());
         return _p_;
     }
 
@@ -2383,15 +2363,15 @@ internal partial class Module1
         {
             if (*(int*)((byte*)pNMHDR + 20UL) == 0)
             {
-                int num = *(int*)((byte*)pNMHDR + 24UL);
-                if ((num & 1) != 0)
+                int oldState = *(int*)((byte*)pNMHDR + 24UL);
+                if ((oldState & 1) != 0)
                 {
                     if (!CommitCurrentRule(_p_))
                     {
                         *pResult = 1;
                     }
                 }
-                else if ((num & 2) != 0 && !CommitCurrentRule(_p_))
+                else if ((oldState & 2) != 0 && !CommitCurrentRule(_p_))
                 {
                     if (*(byte*)((byte*)_p_ + 123UL) == 0)
                     {
@@ -2496,18 +2476,18 @@ internal partial class Module1
     internal unsafe static void OnSpinCountChanged(CPhonetXEditorDlg* _p_)
     {
         UpdateData((CWnd*)_p_, 1);
-        int num = _wtoi(GetStringBufferW((CSimpleString*)((byte*)_p_ + 636UL)));
-        if (num < 1)
+        int count = _wtoi(GetStringBufferW((CSimpleString*)((byte*)_p_ + 636UL)));
+        if (count < 1)
         {
             SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 772UL)), 1029, 1, 1);
         }
-        else if (num > 100)
+        else if (count > 100)
         {
             SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 772UL)), 1029, 1, 100);
         }
         else
         {
-            SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 772UL)), 1029, 1, num);
+            SendMessageW((HWND__*)(*(int*)((byte*)_p_ + 772UL)), 1029, 1, count);
         }
 
         *(sbyte*)((byte*)_p_ + 120UL) = 1;
@@ -2518,33 +2498,13 @@ internal partial class Module1
 
     internal unsafe static void OnHelpButton(CPhonetXEditorDlg* _p_)
     {
-        HWND__* result;
-        if (_p_ != null)
-        {
-            result = (HWND__*)(*(int*)((byte*)_p_ + 32UL));
-        }
-        else
-        {
-            result = null;
-        }
-
-        DisplayNewHTMLHelp(result, _mainHelpTopic);
+        DisplayNewHTMLHelp(GetSafeHwnd((CWnd*)_p_), _mainHelpTopic);
     }
 
 
     internal unsafe static int OnHelpInfoMainDlg(CPhonetXEditorDlg* _p_, tagHELPINFO* pHelpInfo)
     {
-        HWND__* result;
-        if (_p_ != null)
-        {
-            result = (HWND__*)(*(int*)((byte*)_p_ + 32UL));
-        }
-        else
-        {
-            result = null;
-        }
-
-        DisplayNewHTMLHelp(result, _mainHelpTopic);
+        DisplayNewHTMLHelp(GetSafeHwnd((CWnd*)_p_), _mainHelpTopic);
         return 1;
     }
 
@@ -2565,8 +2525,8 @@ internal partial class Module1
 
     internal unsafe static int PreTranslateMainDlg(CPhonetXEditorDlg* _p_, tagMSG* pMsg)
     {
-        uint num = (uint)(*(int*)((byte*)_p_ + 836UL));
-        if (num != 0 && TranslateAcceleratorW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), (HACCEL__*)num, pMsg) != 0)
+        HACCEL__* accelerators = (HACCEL__*)(*(int*)((byte*)_p_ + 836UL));
+        if (accelerators != null && TranslateAcceleratorW((HWND__*)(*(int*)((byte*)_p_ + 32UL)), accelerators, pMsg) != 0)
         {
             return 1;
         }
@@ -2601,17 +2561,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool StringsEqualCase(CString* str1, CString* str2)
     {
-        bool result;
-        if (CompareString(str1, GetStringBufferW((CSimpleString*)str2)) == 0)
-        {
-            result = true;
-        }
-        else
-        {
-            result = false;
-        }
-
-        return result;
+        return CompareString(str1, GetStringBufferW((CSimpleString*)str2)) == 0;
     }
 
 
@@ -3589,8 +3539,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static GcRoot* AllocateHandleSlot(GcRoot* _p_)
     {
-        IntPtr value = (IntPtr)GCHandle.Alloc((object)null);
-        *(int*)_p_ = (int)value.ToPointer();
+        *(int*)_p_ = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
         return _p_;
     }
 
@@ -3598,9 +3547,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void FreeHandleSlot(GcRoot* _p_)
     {
-        IntPtr value = new IntPtr(*(int*)_p_);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Free();
+        GCHandle.FromIntPtr((IntPtr)(*(int*)_p_)).Free();
         *(int*)_p_ = 0;
     }
 
@@ -3608,18 +3555,15 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static GcRoot* SetHandleMessage(GcRoot* _p_, string t)
     {
-        IntPtr value = new IntPtr(*(int*)_p_);
-        GCHandle gCHandle = (GCHandle)value;
-        gCHandle.Target = t;
+        GCHandle handle = GCHandle.FromIntPtr((IntPtr)(*(int*)_p_));
+        handle.Target = t;
         return _p_;
     }
 
 
     internal unsafe static string GetHandleMessage(GcRoot* _p_)
     {
-        IntPtr value = new IntPtr(*(int*)_p_);
-        GCHandle gCHandle = (GCHandle)value;
-        return (string)gCHandle.Target;
+        return (string)GCHandle.FromIntPtr((IntPtr)(*(int*)_p_)).Target;
     }
 
 
@@ -3628,8 +3572,7 @@ internal partial class Module1
     {
         if (_managedObjectHandle != null)
         {
-            IntPtr value = new IntPtr(_managedObjectHandle);
-            return (ValueType)GCHandle.FromIntPtr(value);
+            return GCHandle.FromIntPtr((IntPtr)_managedObjectHandle);
         }
 
         return null;

@@ -252,7 +252,7 @@ internal partial class Module1
 
     internal unsafe static void DestroyWaitCursor(CWaitCursor* _p_)
     {
-        EndCmdTargetWaitCursor((CCmdTarget*)(*(int*)((byte*)AfxGetModuleState() + 4UL)));
+        EndCmdTargetWaitCursor((CCmdTarget*)AfxGetApp());
     }
 
 
