@@ -6,7 +6,7 @@ using System.Threading;
 using NativeInterop;
 
 
-// The C++ runtime part of the module (mstartup/msilexit) that the first commit's start-up and exit code calls.
+// The C++ runtime part of the module (mstartup/msilexit) that the start-up and exit code calls, and the start.
 internal partial class Module1
 {
     [FixedAddressValueType]

@@ -4,8 +4,8 @@ using System.Runtime.CompilerServices;
 using NativeInterop;
 
 
-// The program's own logic that the first commit calls and does not hold: the dialogs' constructors,
-// vtables and message maps, the main dialog's rule editing, saving, adding and batch testing.
+// The dialogs' constructors, vtables and message maps, and the main dialog's rule editing, saving,
+// adding and batch testing.
 internal partial class Module1
 {
     internal unsafe static ushort* _mainHelpTopic = (ushort*)Marshal.StringToHGlobalUni("phonetx_editor.htm");
