@@ -1818,9 +1818,9 @@ internal partial class Module1
 
     internal unsafe static void MoveWindowFromRect(CWnd* _p_, tagRECT* lpRect, int bRepaint)
     {
-        int num = *(int*)lpRect;
-        int num2 = *(int*)((byte*)lpRect + 4);
-        MoveWindow(_p_, num, num2, *(int*)((byte*)lpRect + 8) - num, *(int*)((byte*)lpRect + 12) - num2, bRepaint);
+        int left = *(int*)lpRect;
+        int top = *(int*)((byte*)lpRect + 4);
+        MoveWindow(_p_, left, top, *(int*)((byte*)lpRect + 8) - left, *(int*)((byte*)lpRect + 12) - top, bRepaint);
     }
 
 
@@ -2136,18 +2136,18 @@ internal partial class Module1
     internal unsafe static int ExitInstanceApp(CPhonetXEditorApp* _p_)
     {
         FreeLicenses();
-        BlueFusionSingleton* ptr = (BlueFusionSingleton*)AllocateMemory(16U);
+        BlueFusionSingleton* memory = (BlueFusionSingleton*)AllocateMemory(16U);
         bool constructed = false;
-        BlueFusionSingleton* ptr2;
+        BlueFusionSingleton* singleton;
         try
         {
-            if (ptr != null)
+            if (memory != null)
             {
-                ptr2 = GetBlueFusionInstance(ptr);
+                singleton = GetBlueFusionInstance(memory);
             }
             else
             {
-                ptr2 = null;
+                singleton = null;
             }
 
             constructed = true;
@@ -2156,11 +2156,11 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete(ptr);
+                delete(memory);
             }
         }
 
-        ReleaseAutoSingleton((DfbAutoSingleton*)ptr2);
+        ReleaseAutoSingleton((DfbAutoSingleton*)singleton);
         dfShutdownApp();
         return ExitInstance((CWinApp*)_p_);
     }
@@ -2237,15 +2237,15 @@ internal partial class Module1
     }
 
 
-    internal static unsafe void* DeleteWaitCursor(CWaitCursor* __that, uint c)
+    internal static unsafe void* DeleteWaitCursor(CWaitCursor* _p_, uint flags)
     {
-        DestroyWaitCursor(__that);
-        if ((c & 1) != 0)
+        DestroyWaitCursor(_p_);
+        if ((flags & 1) != 0)
         {
-            delete(__that);
+            delete(_p_);
         }
 
-        return __that;
+        return _p_;
     }
 
 
