@@ -234,13 +234,20 @@ internal partial class Module1
 
     internal unsafe static void OnBatchTestButton(CPhonetXEditorDlg* _p_)
     {
-        DoModal((CDialog*)ConstructBatchTest((CBatchTest*)AllocateObject(308U), (CWnd*)_p_));
+        CBatchTest* dlg = ConstructBatchTest((CBatchTest*)AllocateObject(308U), (CWnd*)_p_);
+        DoModal((CDialog*)dlg);
+        ReleaseString((CString*)((byte*)dlg + 128UL));
+        ReleaseString((CString*)((byte*)dlg + 132UL));
+        ReleaseString((CString*)((byte*)dlg + 136UL));
+        FreeObject(dlg);
     }
 
 
     internal unsafe static void OnAboutDlgButton(CPhonetXEditorDlg* _p_)
     {
-        DoModal((CDialog*)ConstructAboutDlg((CAboutDlg*)AllocateObject(116U), (CWnd*)_p_));
+        CAboutDlg* dlg = ConstructAboutDlg((CAboutDlg*)AllocateObject(116U), (CWnd*)_p_);
+        DoModal((CDialog*)dlg);
+        FreeObject(dlg);
     }
 
 
@@ -577,9 +584,14 @@ internal partial class Module1
             }
             else
             {
-                if (BuildDefinition(main, &id) != 0 || df_phonetx_prepare(session, id) != 0)
+                if (BuildDefinition(main, &id) != 0)
                 {
                     ShowEngineError((CWnd*)_p_, session);
+                }
+                else if (df_phonetx_prepare(session, id) != 0)
+                {
+                    ShowEngineError((CWnd*)_p_, session);
+                    df_phonetx_unload(session, id);
                 }
                 else
                 {
@@ -589,7 +601,12 @@ internal partial class Module1
                     tagMSG msg;
                     for (int count = 1; *(byte*)((byte*)_p_ + 116UL) == 0 && np_fio_text_readline(input, line, 256, &length) == 0; count++)
                     {
-                        df_phonetx_execute(session, id, line, result, 256);
+                        if (df_phonetx_execute(session, id, line, result, 256) != 0)
+                        {
+                            ShowEngineError((CWnd*)_p_, session);
+                            break;
+                        }
+
                         int n = 0;
                         for (sbyte* s = line; *s != 0; s++)
                         {
